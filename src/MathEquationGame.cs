@@ -1,0 +1,460 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using DG.Tweening;
+using SelbeRio;
+using SelbeRio.Sound;
+using SelbeRio.Events;
+using SelbeRio.Visual;
+using SelbeRio.GameUtil;
+using SelbeRio.Common;
+using SelbeRio.Interface;
+
+
+/// <summary>
+/// Drives the addition scene: four two-number sums, then three-number sums, until ToAsk correct
+/// answers end the game with die(1); losing all lives ends it with die(0).
+/// </summary>
+public class MathEquationGame : MainGameScript
+{
+	//------------------------- Audios --------------------//
+	public AudioClip ClickFX;
+	public AudioClip GoodFX;
+	public AudioClip BadFX;
+	//-------------------------- HUD ----------------------//
+	public LifeHUD lifeHud;
+	//------------------------- Scripts -------------------//
+    public ObjectSequence MyEquation;
+    public ParticleSystemCleaner StarsFX;
+    public ObjectSequence LeftTreesSequence, RightTreesSequence, CenterTreesSequence;
+    public GameObject[] Numbers;
+    private ObjectSequenceNumberDisplay[] NumbersSequence;             
+    public ObjectSequenceNumberDisplay[] EquationSequence, MultipleEquationSequence;
+    //------------------------ randomizers ---------------//
+    private Randomizer FirstNumRnd, SecondNumRnd;
+    //____________________ Variables ____________________________________//
+    private int eq_Result;
+    /// <summary>
+    /// Hold the current operands; number_3 is used only once setMultiple is set, in the
+    /// three-number sums.
+    /// </summary>
+    private int number_1, number_2, number_3;
+    private struct Equation
+    {
+        /// <summary>
+        /// Questions are compared by this text, so "2 + 3" and "3 + 2" count as different
+        /// questions.
+        /// </summary>
+        public string equation;
+    }
+    /// <summary>
+    /// Starts at -1 because SetEquation adds one before testing it, so the first question sees 0
+    /// and the fifth sees 4.
+    /// </summary>
+    private int resolvedEquations = -1;
+    /// <summary>
+    /// Grows by one per question and is never cleared, so repeats are avoided for the whole scene.
+    /// </summary>
+    private System.Collections.Generic.List<Equation> UsedEquations = new System.Collections.Generic.List<Equation>();
+    /// <summary>
+    /// Gates DoClick; it is false from a click until the result of that click is known, so a second
+    /// click during the tweens is ignored.
+    /// </summary>
+    public bool canClick;
+    /// <summary>
+    /// Selects which child of MyEquation is shown; it stays at its initial value for the two-number
+    /// sums and only counts up once setMultiple is set.
+    /// </summary>
+    private int eqIndex;
+    /// <summary>
+    /// Makes the one-time layout shift in SetMultipleEquation happen only on the first three-number
+    /// question.
+    /// </summary>
+    private bool setOnce = true;
+    private bool setMultiple;
+    [ReadOnly] public int Asked;
+    public int ToAsk;
+    //_____________ Sounds _____________//
+    private SoundManager sManager;
+    private SoundClip ClickFXClip, GoodFXClip, BadFXClip;
+    //_________________________________________________________________________//
+    private void Start()
+    {
+        //Sounds//
+        SoundManager.reset();
+        sManager = SoundManager.getInstance();
+        ClickFXClip = sManager.addSound(ClickFX, "SFX"); GoodFXClip = sManager.addSound(GoodFX, "SFX"); BadFXClip = sManager.addSound(BadFX, "SFX");
+
+        //____________________ Object Sequences __________________//
+        NumbersSequence = new ObjectSequenceNumberDisplay[Numbers.Length];
+        for (int i = 0; i < Numbers.Length; i++)
+        {
+            // Each entry of Numbers must carry an ObjectSequenceNumberDisplay, or the setNumber
+            // loop below fails.
+            NumbersSequence[i] = Numbers[i].GetComponent<ObjectSequenceNumberDisplay>();
+        }
+        //Set the numbers//
+        for (int i = 0; i < NumbersSequence.Length; i++)
+        {
+            // Answer buttons show their own index, 0, 1, 2 and so on, so the picked button's
+            // currentNumber is compared directly with eq_Result.
+            NumbersSequence[i].setNumber(i);
+        }
+
+        //____________________________________________________________________//
+
+        //Randomizers//
+        FirstNumRnd = new Randomizer(1, 9, true);
+        // Together with the sum-below-10 loop, this keeps every two-number result between 3 and 9,
+        // so Numbers needs at least ten entries to offer every answer.
+        SecondNumRnd = new Randomizer(2, 5, true);
+
+        //Event//
+        foreach (GameObject g in Numbers)
+        {
+            // The same handler serves every answer button; DoClick finds which one by its position
+            // in Numbers.
+            g.gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += DoClick;
+        }
+        ////Coroutine
+        StartCoroutine(NumberDisplay());
+        //Calling//
+        SetEquation();
+    }
+    
+    /// <summary>
+    /// Sets the 2 numbers addition.
+    /// </summary>
+    
+    private void SetEquation()
+    {
+        //1- Add +1 to resolved Equations.
+        resolvedEquations += 1;
+
+        //2- If the added equation is 4, then set multiple should be true ( the game should start displaying equation with 3 numbers).
+        if(resolvedEquations >= 4)
+        {
+            // Reached from the fifth question on; once set, it is never cleared, so every later
+            // question has three numbers.
+            setMultiple = true;
+        }  
+            
+        //3- If setMultiple is true, add +1 to eqIndex.
+        if(setMultiple)
+        eqIndex += 1;
+        
+        //4- if setMultiple is true, then call the method 'SetMultipleEquation' and return.
+        if (setMultiple)
+        {
+            // The two-number layout below is skipped entirely on this path.
+            SetMultipleEquation();
+            return;
+        }
+            
+        
+        //5- Go to 'MyEquation' Object, and set Current Child index to eqindex, move the object on the Y direction to position -0.2604781f, set the ease to 'OutBack'.
+        MyEquation.setCurrentChildIndex(eqIndex);
+        // The same height and duration are used by SetMultipleEquation; Check moves the equation
+        // down to -3 before the next question slides it back here.
+        MyEquation.transform.DOMoveY(-0.2604781f, 0.5f).SetEase(Ease.OutBack);
+
+        //6- Create a loop which will have a conditions like the following :
+        /**
+         1- adding the 2 numbers should output a randomly generated integer.
+         2- The result of this equation shouldn't exist in Used Equations
+             
+             *1- Generate a random value between 1 and 9, and put it inside of 'number_1';
+             *2- Generate a random value between 2 and 5 (Inclusively), and put it inside of 'number_2' ;
+             *3- Set The 1st number of the 1st EquationSequence Array to 'number_1', and the 1st number of the 2nd Equation Sequence Array to 'number_2';
+             *4- Set the eq_Result to the additon of number_1 and number_2;
+             *5- Create A string 'first', and pass it value of number_1;
+             *6- Create a string 'second', and pass it value of number_2;
+             *7- Create a struct of 'Equation' type, passing it the string first + " + " + string second.
+             
+             This condition should stop when eq_result is less than 10 and when the UsedEquations doesn't contain the equation.
+         
+         */
+        Equation basicEquation;
+        // Retries until the sum is under 10 and the text is new; if every allowed pair is already
+        // in UsedEquations, this loop never exits.
+        do
+        {
+            //1
+            number_1 = FirstNumRnd.getRandom();
+            //2
+            number_2 = SecondNumRnd.getRandom();
+            //3
+            EquationSequence[0].setNumber(number_1);
+            // Writing the digits inside the loop means each rejected try is overwritten, and the
+            // accepted pair is what is left on screen.
+            EquationSequence[1].setNumber(number_2);
+            //4
+            eq_Result = number_1 + number_2;
+            //5
+            string first = number_1.ToString();
+            //6
+            string second = number_2.ToString();
+            //7
+            basicEquation = new Equation() { equation = first + " + " + second };
+
+        } while (eq_Result >= 10 || UsedEquations.Contains(basicEquation));
+        
+        //7- Add the basic equation to Used Equations list.
+        UsedEquations.Add(basicEquation);
+
+        //8- 'EquationSequence' Section : Set the '=' number scale to 0, and set the ease to 'OutBounce'.
+        EquationSequence[2].numbers[0].transform.DOScale(0f, 0f).SetEase(Ease.OutBounce);
+
+        //9- 'LeftTreeSequence' Section : Set the Tree child index to number_1, 'RightTreeSequence' Section : Set the Tree child index to number_2
+
+        LeftTreesSequence.setCurrentChildIndex(number_1 - 1);
+        // Tree children are indexed from 0, so a value of n selects child n-1; number_2 is at most
+        // 5, so at least five children are needed.
+        RightTreesSequence.setCurrentChildIndex(number_2 - 1);
+
+        //10- debug the equation.
+        Debug.Log("Equation : " + number_1.ToString() + " + " + number_2.ToString() + " = " + eq_Result.ToString());
+
+        //11- 'Numbers' Mask : Make their collider component enabled from the loop.
+        for (int i = 0; i < Numbers.Length; i++)
+        {
+            // Re-enables every button, including ones switched off after wrong picks on the
+            // previous question.
+            Numbers[i].GetComponent<BoxCollider2D>().enabled = true;
+        }
+        //12- Make can click equal to true.
+        canClick = true;
+
+    }
+
+    /// <summary>
+    /// Three-number version of SetEquation; it uses the same randomizers, so the smallest sum is 1
+    /// + 2 + 1 = 4 and the largest allowed is 9.
+    /// </summary>
+    private void SetMultipleEquation()
+    {
+        //1- 'MyEquation' Section : Set the Current Child index to 'eqIndex'.
+        MyEquation.setCurrentChildIndex(eqIndex);
+
+        //2- If setOnce is true, then activate the center tree sequence. Shift the X position of the 'LeftTreeSequence' by -1.3f, and shift the X position of 'RightTreeSequence' by 2f.
+
+        if(setOnce)
+        {
+            // Cleared first, so the center trees are shown and the side groups moved only once,
+            // not again on every question.
+            setOnce = false;
+            CenterTreesSequence.gameObject.SetActive(true);
+            // Shifts left by 1.3 and right by 2 to make room for the center group; z is forced to
+            // 0.
+            LeftTreesSequence.transform.position = new Vector3(LeftTreesSequence.transform.position.x - 1.3f, LeftTreesSequence.transform.position.y, 0f);
+            RightTreesSequence.transform.position = new Vector3(RightTreesSequence.transform.position.x + 2f, RightTreesSequence.transform.position.y, 0f);
+        }
+
+        //3- 'MyEquation' Section : Move the section on the Y dimension to -0.2604781f. Set the ease to 'OutBack'
+        MyEquation.transform.DOMoveY(-0.2604781f, 0.5f).SetEase(Ease.OutBack);
+
+        //4- Create a loop which will have the following conditions :
+        /**
+         1- The three numbers addition should output a number from 1 to 9.
+         2- This addition shouldn't already exist in the 'UsedEquations' List.
+         
+         
+         
+         1- Set the first variable 'number_1' to a randomly generated number from 1 to the end.
+         2- Set the second variable 'number_2' to a randomly generated number from 2 to the end.
+         3- Set the thirdt variable 'number_3' to a randomly generated number from the start to the end.
+         2- Set the 1st number of the 1st 'MultipleEquationSequence' to number_1.
+         3- Set the 1st number of the 2nd 'MultipleEquationSequence' to number_2.
+         4- Set the 1st number of the 3rd 'MultipleEquationSequence' to number_3;
+         */
+
+        MathEquationGame.Equation MultipleEquation;
+        // Only sums below 10 are accepted, so number_1 and number_3 stay small, for example 3 + 2
+        // + 4 = 9 passes and 5 + 2 + 3 = 10 is retried.
+        do
+        {
+            number_1 = FirstNumRnd.getRandom();
+            number_2 = SecondNumRnd.getRandom();
+            // number_3 uses the first randomizer, so its range is 1 to 9, not 2 to 5.
+            number_3 = FirstNumRnd.getRandom();
+            MultipleEquationSequence[0].setNumber(number_1);
+            MultipleEquationSequence[1].setNumber(number_2);
+            MultipleEquationSequence[2].setNumber(number_3);
+
+            // Always between 4 and 9 once the loop ends, so it can be matched by an answer button
+            // index.
+            eq_Result = number_1 + number_2 + number_3;
+            string first = number_1.ToString();
+            string second = number_2.ToString();
+            string third = number_3.ToString();
+            MultipleEquation = new Equation() { equation = first + " + " + second + " + " + third  };
+
+        } while (eq_Result >= 10 || UsedEquations.Contains(MultipleEquation));
+
+        //5- Add the 'MultipleEquation' to the Used Equations List.
+        UsedEquations.Add(MultipleEquation);
+
+        //6- Set the '=' number scale of the 'MultipleEquationSequence' to 0, and set the ease to 'OutBounce'.
+        MultipleEquationSequence[3].numbers[0].transform.DOScale(0f, 0f).SetEase(Ease.OutBounce);
+
+        //7- Debug the 'MultipleEquation'.
+        Debug.Log("Equation : " + number_1.ToString() + " + " + number_2.ToString() + " + " + number_3.ToString() + " = " + eq_Result.ToString());
+
+        //8- 'Numbers' Array : Set their colliders enabled.
+        for (int i = 0; i < Numbers.Length; i++)
+        {
+            Numbers[i].GetComponent<BoxCollider2D>().enabled = true;
+        }
+
+        //9- 'LeftTreesSequence' change Child index to 'number_1'. 'CenterTreesSequence' change Child index to 'number_2' 'RightTreesSequence' change Child Index to 'number_3'.
+        LeftTreesSequence.setCurrentChildIndex(number_1 - 1);
+        // Center shows the middle operand, so the displayed trees follow the written order left,
+        // center, right.
+        CenterTreesSequence.setCurrentChildIndex(number_2 - 1);
+        RightTreesSequence.setCurrentChildIndex(number_3 - 1);
+
+        //10- can click equal to true;
+        canClick = true;
+
+    }
+
+    /// <summary>
+    /// Numbers display.
+    /// </summary>
+
+    private System.Collections.IEnumerator NumberDisplay()
+    {
+        //1- Wait for 0.3 seconds.
+        yield return new WaitForSeconds(.3f);
+
+        //2- For loop which does the following :
+          /**
+            For each 'Number[i]' : Move the Numbers to the -4.099522f Y, with a duration of 0.5f, setting ease to 'OutBack'.
+            And wait for 0.1f before moving forward.
+          */
+
+        for (int i = 0; i < Numbers.Length; i++)
+        {
+            // The buttons rise one after another, each starting 0.1 s after the previous one.
+            Numbers[i].transform.DOMoveY(-4.099522f, 0.5f).SetEase(Ease.OutBack);
+            yield return new WaitForSeconds(.1f);
+        }
+
+        //3- Wait 0.2 seconds and make can click true.
+        yield return new WaitForSeconds(.2f);
+        // The first question becomes clickable only after all buttons have arrived, about 0.5 s
+        // plus 0.1 s per button.
+        canClick = true;
+       
+    }
+
+    #region DOCLICK
+    /// <summary>
+    /// Dos the click.
+    /// </summary>
+    /// <param name="target">Target.</param>
+    /// <param name="type">Type.</param>
+
+
+    private void DoClick(GameObject target, MouseEventType type)
+    {
+        // The click is only handled when canClick is true; setting it false right away blocks
+        // double taps during the 0.4 s press animation.
+        if (type == MouseEventType.Clicked && canClick == true)
+        {
+            // Index in Numbers equals the number shown on that button, as set in Start.
+            int targetIndex = System.Array.IndexOf(Numbers, target);
+            canClick = false;
+            sManager.Play(ClickFXClip);
+            target.transform.DOScale(0.85f, 0.2f).SetEase(Ease.OutBack).OnComplete(delegate{
+                target.transform.DOScale(1.0f, 0.2f).OnComplete(delegate {
+                    // Compared with eq_Result only after both scale tweens finish, so eq_Result
+                    // must not change before then.
+                    if (Numbers[targetIndex].GetComponent<ObjectSequenceNumberDisplay>().currentNumber == eq_Result)
+                    {
+                        Debug.Log("Good!");
+                        Instantiate(StarsFX, Vector3.zero, Quaternion.identity);
+                        // Counted before the result animation; Check compares this with ToAsk.
+                        Asked += 1;
+                        sManager.Play(GoodFXClip);
+                        
+                        // Picks which answer slot is revealed; the name passed to Check must match
+                        // an existing method, because Invoke calls it by name.
+                        switch (setMultiple)
+                        {
+                            case false:
+
+                                EquationSequence[2].setNumber(eq_Result);
+                                // The next question is requested only after the answer digit has
+                                // finished growing in.
+                                EquationSequence[2].numbers[0].transform.DOScale(1.0f, 0.3f).SetEase(Ease.OutBounce).OnComplete(delegate { Check("SetEquation"); });
+                                break;
+                            case true:
+                                MultipleEquationSequence[3].setNumber(eq_Result);
+                                MultipleEquationSequence[3].numbers[0].transform.DOScale(1.0f, 0.3f).SetEase(Ease.OutBounce).OnComplete(delegate { Check("SetMultipleEquation"); });
+                                break;
+                        }
+                    }
+                    else
+                    {
+                        Debug.Log("Bad!");
+                        // Re-enabled so the child can try again, while the wrong button's collider
+                        // is switched off so it cannot be picked twice.
+                        canClick = true;
+                        target.GetComponent<BoxCollider2D>().enabled = false;
+                        sManager.Play(BadFXClip);
+                        //____________ Life System ___________
+                        if (lifeHud.decreaseLifes() <= 0)
+                        {
+                            Debug.Log("END GAME BAD!");
+                            // Kills running tweens, without completing them, before leaving, so no
+                            // pending callback runs after die(0).
+                            DOTween.KillAll(false);
+                            die(0);
+                        }
+                    }
+                        
+                } );
+
+            });
+
+        }
+    }
+    #endregion
+
+    /// <summary>
+    /// Checks if we need another equation or end game.
+    /// </summary>
+    /// <param name="method">Method.</param>
+
+    private void Check(string method)
+    {
+        //1- if Asked is bigger than or equal to ToAsk, invoke 'DoEndGame' method, and return.
+        if(Asked >= ToAsk)
+        {
+            // The last correct answer ends the game after a one-second pause instead of asking
+            // another question.
+            Invoke("DoEndGame", 1f);
+            return;
+        }
+
+        //2- if Asked is inferior to 'ToAsk', Go to 'MyEquation', and move the child on the Y dimension tp -3f, with a 0.5f duration, and 'InOutBack' Ease.
+        MyEquation.transform.DOMoveY(-3f, 0.5f).SetEase(Ease.InOutBack);
+
+        //3- Invoke 'method', using 1 second.
+        Invoke(method, 1f);
+
+    }
+
+    /// <summary>
+    /// Dos the end game.
+    /// </summary>
+
+    private void DoEndGame()
+    {
+        //1- Debug "END GAME GOOD!";
+        Debug.Log("END GAME GOOD!");
+        // 1 is passed on success, 0 on losing all lives.
+        die(1);
+    }
+
+}
