@@ -1,6 +1,5 @@
 using DG.Tweening;
 using SelbeRio.Events;
-using SelbeRio.Velvilia;
 using SelbeRio.Visual;
 using SelbeRio.Sound;
 using System;

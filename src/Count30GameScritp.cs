@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using DG.Tweening;
 using SelbeRio.GameUtil;
-using SelbeRio.Audio;
 using SelbeRio.Interface;
 using SelbeRio.Visual;
 using System;

@@ -3,14 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using SelbeRio.Events;
 using SelbeRio.Visual;
-using SelbeRio.Ranking;
 using SelbeRio.Sound;
-using SelbeRio.Velvilia;
 using SelbeRio.GameUtil;
 
-using SelbeRio.Data;
 using SelbeRio.Interface;
-using SelbeRio.Solutions.NetworkSystem;
 using DG.Tweening;
 using System;
 

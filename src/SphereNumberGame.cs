@@ -8,7 +8,6 @@ using SelbeRio.Sound;
 using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
-using SelbeRio.UI;
 /// <summary>
 /// One round of the sphere game: every sphere shows a distinct number, and tapping the one with the
 /// largest value counts as a correct answer.

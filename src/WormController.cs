@@ -6,7 +6,6 @@ using SelbeRio.Visual;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using SelbeRio.Data;
 
 /// <summary>
 /// Worm head that follows the pointer; its tail is a chain of circles, each following the one

@@ -1,0 +1,4 @@
+using Xunit;
+
+// The engine is one global state: tests run one at a time, each from Engine.Reset().
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
