@@ -78,8 +78,9 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		internal bool awakened;
-		float startTime;
+		// A copy plays anew from its own Awake.
+		[NonSerialized] internal bool awakened;
+		[NonSerialized] float startTime;
 		float startSize = 1;
 		float duration = 1;
 
@@ -119,7 +120,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		float playedAt = float.NegativeInfinity;
+		[NonSerialized] float playedAt = float.NegativeInfinity;
 
 		public void Play()
 		{

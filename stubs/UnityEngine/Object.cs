@@ -144,7 +144,7 @@ namespace UnityEngine
 			{
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (engineType || IsSerialized(f))
+					if (engineType ? !f.IsDefined(typeof(NonSerializedAttribute), false) : IsSerialized(f))
 						f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}
 			}
