@@ -50,7 +50,7 @@ public class CloudCollision : MonoBehaviour
 			// Blocks further strikes from this cloud. In the shown code it is set back to true
 			// only when a bolt lands and lives remain.
 			canCollide = false;
-			var index = Random.Range(0, mainScript.ThunderFX.Length - 1);
+			var index = Random.Range(0, mainScript.ThunderFX.Length);
 			mainScript.sManager.Play(mainScript.ThunderFXClip[index]);
 			mainScript.ThunderFXClip[index].RelativeVolume = volumeIndex;
 			Instantiate(CloudThunder, col.transform.position, Quaternion.identity);

@@ -18,7 +18,7 @@ using SelbeRio.Interface;
 public class MathTreesCalculation : MainGameScript
 {
     //_________________ Audios______________________________//
-    public int equationIndex = 1;
+    public int equationIndex = 0;
     public AudioClip ClickFX;
     public AudioClip GoodFX, BadFX;
     //_________________ HUD _______________________________//  

@@ -143,7 +143,8 @@ namespace UnityEngine
 					Collider2D a = colliders[i], b = colliders[j];
 					if (!(a.isTrigger || b.isTrigger) || (a.attachedRigidbody == null && b.attachedRigidbody == null))
 						continue;
-					if (a.gameObject == b.gameObject || !a.Overlaps(b))
+					// Colliders on one body never touch each other.
+					if (a.gameObject == b.gameObject || (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) || !a.Overlaps(b))
 						continue;
 					now.Add((a, b));
 					if (!touching.Contains((a, b)))
