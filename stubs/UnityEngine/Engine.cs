@@ -267,8 +267,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// The renderer's stand-in: the active scene as text, one active object a line, indented
-		/// under its parent, with its position; marked where its renderer is off, its alpha is
-		/// below 1 or its scale is 0.
+		/// under its parent, with its position; marked where its renderer or animator is off, its
+		/// alpha is below 1 or its scale is 0.
 		/// </summary>
 		public static string Describe()
 		{
@@ -287,6 +287,8 @@ namespace UnityEngine
 			var r = go.GetComponent<Renderer>();
 			if (r != null && !r.enabled)
 				sb.Append(" [off]");
+			if (go.GetComponent<Animator>() is Animator a && !a.enabled)
+				sb.Append(" [animator off]");
 			if (go.GetComponent<SpriteRenderer>() is SpriteRenderer sr && sr.color.a < 1)
 				sb.Append(" [alpha ").Append(F(sr.color.a)).Append(']');
 			var s = go.transform.lossyScale;

@@ -3,6 +3,7 @@
 // the scene and AudioSource.Play writes the sound's name to the console.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -19,7 +20,24 @@ namespace UnityEngine
 			set => mat = value;
 		}
 
-		public Bounds bounds => new Bounds(transform.position, new Vector3(Math.Abs(transform.lossyScale.x), Math.Abs(transform.lossyScale.y), 0));
+		/// <summary>
+		/// A unit box with the object's scale; a text's box grows with its text, half a unit a
+		/// character wide and a unit a line high.
+		/// </summary>
+		public Bounds bounds
+		{
+			get
+			{
+				var size = new Vector3(Math.Abs(transform.lossyScale.x), Math.Abs(transform.lossyScale.y), 0);
+				if (GetComponent<TextMesh>() is TextMesh mesh)
+				{
+					string[] lines = mesh.text.Split('\n');
+					size.x *= 0.5f * lines.Max(l => l.Length);
+					size.y *= lines.Length;
+				}
+				return new Bounds(transform.position, size);
+			}
+		}
 	}
 
 	public class SpriteRenderer : Renderer

@@ -5,12 +5,13 @@ namespace SelbeRio.Visual
 	public class FloatingText : MonoBehaviour
 	{
 		/// <summary>
-		/// Builds a text object with a physics body and launches it up and to the right, toward a
-		/// point offset by three times the text's size.
+		/// Builds a text object at position with a physics body and launches it up and to the
+		/// right, toward a point offset by three times the text's size.
 		/// </summary>
 		public static void makeFloatingText(string text, Vector3 position, Color c, string font)
 		{
 			var go = new GameObject("floatingT");
+			go.transform.position = position;
 			var newT = go.AddComponent<TextMesh>();
 			newT.color = c;
 			// Resources.Load returns null when no font exists at this path, leaving the font
