@@ -93,7 +93,7 @@ public class CandyCrushElement : MonoBehaviour {
 
     public virtual void UnSelect()
     {
-        // Throws if Select was never called, because the tween field is still null.
+        // Also called on candies never selected: killing the null tween does nothing.
         tween.Kill(false);
         transform.localScale = originalScale;
     }

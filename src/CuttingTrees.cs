@@ -86,8 +86,6 @@ public class CuttingTrees : MonoBehaviour
 
         //this is the closest tree distance so far
         List<RoadPointController> closestRoad = new List<RoadPointController>();
-        // This starts from trees[0], so a path that fails for it can still be kept when no later
-        // path is shorter.
         closestRoad = GetClosestRoad(closestRoad, lumberjackCurrentPoint, trees[0]);
 
         //we want to find the tree with the shortest distance to the lumberjack
@@ -98,7 +96,8 @@ public class CuttingTrees : MonoBehaviour
             newpath = GetClosestRoad(newpath, lumberjackCurrentPoint, trees[i]);
 
             //if this tree has a closer distance than the last one, this will be the tree the lumberjack goes to
-            if (newpath.Count < closestRoad.Count)
+            // Only a list that ends on its tree is a route, and any route beats a list that is none.
+            if (newpath[newpath.Count - 1] == trees[i] && (closestRoad[closestRoad.Count - 1] != closestTree || newpath.Count < closestRoad.Count))
             {
                 closestRoad.Clear();
                 foreach (RoadPointController path in newpath)

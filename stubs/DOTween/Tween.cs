@@ -54,8 +54,7 @@ namespace DG.Tweening
 			return this;
 		}
 
-		/// <summary>With complete, first jumps to the end value and calls OnComplete.</summary>
-		public void Kill(bool complete = false)
+		internal void kill(bool complete)
 		{
 			if (killed)
 				return;
@@ -151,6 +150,19 @@ namespace DG.Tweening
 				default:
 					return t;
 			}
+		}
+	}
+
+	public static class TweenExtensions
+	{
+		/// <summary>
+		/// With complete, first jumps to the end value and calls OnComplete. An extension, as in
+		/// DOTween, so killing a tween never made (null) does nothing.
+		/// </summary>
+		public static void Kill(this Tween t, bool complete = false)
+		{
+			if (t != null)
+				t.kill(complete);
 		}
 	}
 }
