@@ -32,11 +32,7 @@ public class Count30GameScritp : MainGameScript {
 	private Vector3 NumInitPosition;
 	private Vector3[] NumberIntiPositions;
 
-	/// <summary>
-	/// Starts at 1, so GetNumber's increment makes the first asked number 2. Zero between rounds so
-	/// the increment there gives 1.
-	/// </summary>
-	public int SearchedNumber = 1;
+	public int SearchedNumber = 0;
 
 	public int levelIndex = 0;
 
