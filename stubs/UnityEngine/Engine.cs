@@ -339,7 +339,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) => Console.WriteLine(message);
 		public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-		public static void LogError(object message) => Console.WriteLine("Error: " + message);
 
 		/// <summary>
 		/// Pauses the editor in Unity; there is no editor here.

@@ -39,8 +39,6 @@ namespace UnityEngine
 				Engine.Activate(this);
 		}
 
-		public bool CompareTag(string t) => tag == t;
-
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
 		/// <summary>
@@ -74,8 +72,6 @@ namespace UnityEngine
 			}
 			return default;
 		}
-
-		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
@@ -117,12 +113,10 @@ namespace UnityEngine
 			set => gameObject.tag = value;
 		}
 
-		public bool CompareTag(string t) => gameObject.tag == t;
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 	}
 
@@ -189,12 +183,6 @@ namespace UnityEngine
 			set => rotation = Quaternion.Euler(value);
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get => localRotation.eulerAngles;
-			set => localRotation = Quaternion.Euler(value);
-		}
-
 		public Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
 
 		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
@@ -203,7 +191,5 @@ namespace UnityEngine
 		// A zero scale leaves nothing to divide by; the local value becomes 0.
 		static Vector3 Divide(Vector3 a, Vector3 b) =>
 			new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
-
-		public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
 	}
 }
