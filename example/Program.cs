@@ -19,6 +19,8 @@ public static class Program
 		}
 		Engine.Reset();
 		Scenes.Build(game);
+		// The first frame runs the scripts' Start, as the engine does before anything is seen.
+		Engine.Step();
 		Console.WriteLine("commands: look, click NAME, click X Y, move X Y, wait SECONDS, quit");
 		string line;
 		while (Engine.ExitCode == null && (line = Console.ReadLine()) != null)
