@@ -17,30 +17,14 @@ namespace DG.Tweening
 
 		public static Tween DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
 		{
-			return make(target, duration, () =>
-			{
-				float from = target.position.x;
-				return p =>
-				{
-					Vector3 position = target.position;
-					position.x = snap(lerp(from, endValue, p), snapping);
-					target.position = position;
-				};
-			});
+			return value(target, endValue, duration, snapping, () => target.position.x,
+				x => target.position = new Vector3(x, target.position.y, target.position.z));
 		}
 
 		public static Tween DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
 		{
-			return make(target, duration, () =>
-			{
-				float from = target.position.y;
-				return p =>
-				{
-					Vector3 position = target.position;
-					position.y = snap(lerp(from, endValue, p), snapping);
-					target.position = position;
-				};
-			});
+			return value(target, endValue, duration, snapping, () => target.position.y,
+				y => target.position = new Vector3(target.position.x, y, target.position.z));
 		}
 
 		public static Tween DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
@@ -54,16 +38,8 @@ namespace DG.Tweening
 
 		public static Tween DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
 		{
-			return make(target, duration, () =>
-			{
-				float from = target.localPosition.y;
-				return p =>
-				{
-					Vector3 position = target.localPosition;
-					position.y = snap(lerp(from, endValue, p), snapping);
-					target.localPosition = position;
-				};
-			});
+			return value(target, endValue, duration, snapping, () => target.localPosition.y,
+				y => target.localPosition = new Vector3(target.localPosition.x, y, target.localPosition.z));
 		}
 
 		public static Tween DOScale(this Transform target, Vector3 endValue, float duration)
@@ -82,16 +58,8 @@ namespace DG.Tweening
 
 		public static Tween DOScaleX(this Transform target, float endValue, float duration)
 		{
-			return make(target, duration, () =>
-			{
-				float from = target.localScale.x;
-				return p =>
-				{
-					Vector3 scale = target.localScale;
-					scale.x = lerp(from, endValue, p);
-					target.localScale = scale;
-				};
-			});
+			return value(target, endValue, duration, false, () => target.localScale.x,
+				x => target.localScale = new Vector3(x, target.localScale.y, target.localScale.z));
 		}
 
 		/// <summary>
@@ -162,15 +130,11 @@ namespace DG.Tweening
 
 		public static Tween DOFade(this SpriteRenderer target, float endValue, float duration)
 		{
-			return make(target, duration, () =>
+			return value(target, endValue, duration, false, () => target.color.a, a =>
 			{
-				float from = target.color.a;
-				return p =>
-				{
-					Color color = target.color;
-					color.a = lerp(from, endValue, p);
-					target.color = color;
-				};
+				Color color = target.color;
+				color.a = a;
+				target.color = color;
 			});
 		}
 
@@ -183,6 +147,16 @@ namespace DG.Tweening
 		private static Tween make(UnityEngine.Object target, float duration, Func<Action<float>> begin)
 		{
 			return DOTween.add(new Tween(target, duration, begin));
+		}
+
+		// Tweens one number from its value at the start: get reads it and set writes it back.
+		private static Tween value(UnityEngine.Object target, float endValue, float duration, bool snapping, Func<float> get, Action<float> set)
+		{
+			return make(target, duration, () =>
+			{
+				float from = get();
+				return p => set(snap(lerp(from, endValue, p), snapping));
+			});
 		}
 
 		// Exact at p == 1, so a finished tween sits exactly on its end value.
