@@ -49,7 +49,6 @@ namespace UnityEngine
 			touching.Clear();
 			frameCount = 0;
 			Time.time = 0;
-			Time.deltaTime = FrameTime;
 			Input.mousePosition = Vector3.zero;
 			Input.mouseDown = false;
 			mouseDownPending = false;
@@ -83,7 +82,6 @@ namespace UnityEngine
 		public static void Step()
 		{
 			frameCount++;
-			Time.deltaTime = FrameTime;
 			Time.time = frameCount * FrameTime;
 			var behaviours = components.OfType<MonoBehaviour>().ToList();
 			foreach (var b in behaviours)
@@ -101,6 +99,9 @@ namespace UnityEngine
 					b.SendMessage("Update");
 			foreach (var inv in invokes.Where(i => i.at <= Time.time + 1e-4f).ToList())
 			{
+				// An invoke cancelled by one that ran before it this frame does not run.
+				if (!invokes.Contains(inv))
+					continue;
 				if (inv.rate > 0)
 					inv.at += inv.rate;
 				else
@@ -135,16 +136,17 @@ namespace UnityEngine
 				body.transform.position += (Vector3)(body.velocity * FrameTime);
 			}
 			var colliders = components.OfType<Collider2D>().Where(c => c.IsLive).ToList();
+			var bodies = colliders.Select(c => c.attachedRigidbody).ToList();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++)
 			{
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider2D a = colliders[i], b = colliders[j];
-					if (!(a.isTrigger || b.isTrigger) || (a.attachedRigidbody == null && b.attachedRigidbody == null))
+					if (!(a.isTrigger || b.isTrigger) || (bodies[i] == null && bodies[j] == null))
 						continue;
 					// Colliders on one body never touch each other.
-					if (a.gameObject == b.gameObject || (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) || !a.Overlaps(b))
+					if (a.gameObject == b.gameObject || (bodies[i] != null && bodies[i] == bodies[j]) || !a.Overlaps(b))
 						continue;
 					now.Add((a, b));
 					if (!touching.Contains((a, b)))
@@ -186,10 +188,7 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go) => objects.Add(go);
 
-		internal static void Register(Component c)
-		{
-			components.Add(c);
-		}
+		internal static void Register(Component c) => components.Add(c);
 
 		/// <summary>
 		/// Wakes every component not yet awake in the active part of the hierarchy.
@@ -307,7 +306,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get; internal set; }
-		public static float deltaTime { get; internal set; } = Engine.FrameTime;
+		public static float deltaTime => Engine.FrameTime;
 	}
 
 	public static class Input
