@@ -13,12 +13,10 @@ namespace SelbeRio.Sound
 		public float RelativeVolume = 1f;
 
 		internal readonly AudioSource source;
-		internal readonly string group;
 
-		internal SoundClip(AudioSource source, string group)
+		internal SoundClip(AudioSource source)
 		{
 			this.source = source;
-			this.group = group;
 		}
 	}
 }

@@ -32,11 +32,14 @@ namespace SelbeRio.Sound
 			instance = null;
 		}
 
+		/// <summary>
+		/// Every group plays alike; the group only names the kind of sound (SoundGroups).
+		/// </summary>
 		public SoundClip addSound(AudioClip clip, string group)
 		{
 			var source = gameObject.AddComponent<AudioSource>();
 			source.clip = clip;
-			return new SoundClip(source, group);
+			return new SoundClip(source);
 		}
 
 		public void Play(SoundClip clip)
