@@ -39,8 +39,8 @@ public static partial class Scenes
 			game.questions[q] = Obj("question_" + q, null, 0, 1);
 			game.questionANumbers[q] = new MultiDimensionalSpriteArray(2);
 			for (int d = 0; d < 2; d++)
-				game.questionANumbers[q][d] = Seq("question_" + q + "_a_" + d, 10, game.questions[q].transform, -1.3f - 0.3f * d, 0, n => "digit_" + n);
-			game.questionBNumbers[q] = Seq("question_" + q + "_b", 10, game.questions[q].transform, 1, 0, n => "digit_" + n);
+				game.questionANumbers[q][d] = Digit("question_" + q + "_a_" + d, game.questions[q].transform, -1.3f - 0.3f * d);
+			game.questionBNumbers[q] = Digit("question_" + q + "_b", game.questions[q].transform, 1);
 		}
 		game.questions[1].SetActive(false);
 
@@ -65,5 +65,5 @@ public static partial class Scenes
 	}
 
 	static ObjectSequence DigitSlot(string name, float x) =>
-		Seq(name, 10, Box(Sprite(name.Replace("_number", "_slot"), null, x, -1.5f), 0.9f, 0.9f).transform, 0, 0, n => "digit_" + n);
+		Digit(name, Box(Sprite(name.Replace("_number", "_slot"), null, x, -1.5f), 0.9f, 0.9f).transform);
 }

@@ -42,7 +42,7 @@ public static partial class Scenes
 		for (int i = 0; i < 10; i++)
 		{
 			game.NumPad[i] = Box(Sprite("key_" + i, null, i - 4.5f, -7), 0.9f, 0.9f);
-			Seq("key_" + i + "_digit", 10, game.NumPad[i].transform, 0, 0, d => "digit_" + d);
+			Digit("key_" + i + "_digit", game.NumPad[i].transform);
 		}
 		game.ReloadButton = Box(Sprite("reload", null, 6, -3));
 		game.ToAsk = 5;

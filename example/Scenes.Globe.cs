@@ -42,7 +42,7 @@ public static partial class Scenes
 				planet.numbers[f] = new MultiDimensionalSpriteArray(3);
 				string[] ranks = { "units", "tens", "hundreds" };
 				for (int d = 0; d < 3; d++)
-					planet.numbers[f][d] = Seq(ranks[d], 10, planet.globe.children[f].transform, 0.3f * (1 - d), 0, n => "digit_" + n);
+					planet.numbers[f][d] = Digit(ranks[d], planet.globe.children[f].transform, 0.3f * (1 - d));
 			}
 			planet.globe.setCurrentChildIndex(i == 0 ? 0 : 1);
 

@@ -18,8 +18,8 @@ public static partial class Scenes
 		game.StarsFX = Effect("stars");
 
 		game.MyEquation = Obj<ObjectSequence>("equation", null, 0, -3);
-		game.EquationSequence = MathEquationTerms("sum2", 3, Sprite("equation_two", game.MyEquation.transform).transform);
-		game.MultipleEquationSequence = MathEquationTerms("sum3", 4, Sprite("equation_three", game.MyEquation.transform).transform);
+		game.EquationSequence = Terms("sum2", 3, Sprite("equation_two", game.MyEquation.transform).transform);
+		game.MultipleEquationSequence = Terms("sum3", 4, Sprite("equation_three", game.MyEquation.transform).transform);
 		game.MyEquation.setCurrentChildIndex(0);
 
 		game.LeftTreesSequence = Seq("left_trees", 9, null, -3, 1.5f);
@@ -32,16 +32,5 @@ public static partial class Scenes
 			game.Numbers[i] = Box(Digits("answer_" + i, 1, null, i - 4.5f, -6).gameObject, 0.9f, 0.9f);
 		game.ToAsk = 6;
 		return game;
-	}
-
-	/// <summary>
-	/// One-digit terms side by side, the last one the result.
-	/// </summary>
-	static ObjectSequenceNumberDisplay[] MathEquationTerms(string name, int count, Transform parent)
-	{
-		var terms = new ObjectSequenceNumberDisplay[count];
-		for (int i = 0; i < count; i++)
-			terms[i] = Digits(name + "_term" + i, 1, parent, 1.2f * (i - (count - 1) / 2f));
-		return terms;
 	}
 }

@@ -18,8 +18,8 @@ public static partial class Scenes
 		game.StarsFX = Effect("stars");
 
 		game.Equation = Obj<ObjectSequence>("equation", null, 0, 2.5f);
-		game.SimpleCalculation = MathTreesTerms("difference2", 3, Sprite("equation_two", game.Equation.transform).transform);
-		game.MultipleCalculation = MathTreesTerms("difference3", 4, Sprite("equation_three", game.Equation.transform).transform);
+		game.SimpleCalculation = Terms("difference2", 3, Sprite("equation_two", game.Equation.transform).transform, 2);
+		game.MultipleCalculation = Terms("difference3", 4, Sprite("equation_three", game.Equation.transform).transform, 2);
 		game.Equation.setCurrentChildIndex(0);
 
 		game.Shovels = new GameObject[10];
@@ -38,16 +38,5 @@ public static partial class Scenes
 		}
 		game.Pos = Obj("pos", null, 0, 4).transform;
 		return game;
-	}
-
-	/// <summary>
-	/// The terms side by side, the first of two digits, the rest and the result of one.
-	/// </summary>
-	static ObjectSequenceNumberDisplay[] MathTreesTerms(string name, int count, Transform parent)
-	{
-		var terms = new ObjectSequenceNumberDisplay[count];
-		for (int i = 0; i < count; i++)
-			terms[i] = Digits(name + "_term" + i, i == 0 ? 2 : 1, parent, 1.2f * (i - (count - 1) / 2f));
-		return terms;
 	}
 }

@@ -25,7 +25,7 @@ public static partial class Scenes
 
 		// The counter shows 0 until the first number: units alone, tens hidden.
 		var counter = Obj("counter", null, 0, 4.5f).transform;
-		game.numbers = new[] { WormDigit("ones", counter, -0.05f), WormDigit("tens", counter, -0.095f) };
+		game.numbers = new[] { Digit("ones", counter, -0.05f), Digit("tens", counter, -0.095f) };
 		game.numbers[1].gameObject.SetActive(false);
 
 		var level = Obj<DOTweenAnimation>("level");
@@ -39,18 +39,15 @@ public static partial class Scenes
 		for (int i = 0; i < 3; i++)
 		{
 			float x = 4 + 6 * i;
-			var pickup = WormDigit("number" + (i + 1), level.transform, x, numberY[i]);
+			var pickup = Digit("number" + (i + 1), level.transform, x, numberY[i]);
 			Box(pickup.gameObject).tag = "number";
 			pickup.gameObject.AddComponent<WormNumberController>().thisObjectSequence = pickup;
 
 			var obstacle = Box(Obj<WormObstacleController>("obstacle" + (i + 1), level.transform, x, numberY[i] > 0 ? numberY[i] - 4 : numberY[i] + 4));
 			obstacle.tag = "obstacle";
 			obstacle.number = obstacles[i];
-			obstacle.numberObjectSequences = new[] { WormDigit("ones", obstacle.transform, 0.15f), WormDigit("tens", obstacle.transform, -0.15f) };
+			obstacle.numberObjectSequences = new[] { Digit("ones", obstacle.transform, 0.15f), Digit("tens", obstacle.transform, -0.15f) };
 		}
 		return game;
 	}
-
-	static ObjectSequence WormDigit(string name, Transform parent, float x, float y = 0) =>
-		Seq(name, 10, parent, x, y, d => "digit_" + d);
 }

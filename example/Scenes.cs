@@ -88,6 +88,24 @@ public static partial class Scenes
 	}
 
 	/// <summary>
+	/// A digit: a sequence of ten frames, digit_0 to digit_9.
+	/// </summary>
+	static ObjectSequence Digit(string name, Transform parent = null, float x = 0, float y = 0) =>
+		Seq(name, 10, parent, x, y, d => "digit_" + d);
+
+	/// <summary>
+	/// The terms of an equation side by side, the last one the result; the first has firstDigits
+	/// digits, the rest one.
+	/// </summary>
+	static ObjectSequenceNumberDisplay[] Terms(string name, int count, Transform parent, int firstDigits = 1)
+	{
+		var terms = new ObjectSequenceNumberDisplay[count];
+		for (int i = 0; i < count; i++)
+			terms[i] = Digits(name + "_term" + i, i == 0 ? firstDigits : 1, parent, 1.2f * (i - (count - 1) / 2f));
+		return terms;
+	}
+
+	/// <summary>
 	/// A number shown by digit sequences of ten frames, most significant first.
 	/// </summary>
 	static ObjectSequenceNumberDisplay Digits(string name, int count, Transform parent = null, float x = 0, float y = 0)
@@ -95,7 +113,7 @@ public static partial class Scenes
 		var display = Obj<ObjectSequenceNumberDisplay>(name, parent, x, y);
 		display.numbers = new ObjectSequence[count];
 		for (int i = 0; i < count; i++)
-			display.numbers[i] = Seq(name + "_digit" + i, 10, display.transform, 0.3f * (i - (count - 1) / 2f), 0, d => "digit_" + d);
+			display.numbers[i] = Digit(name + "_digit" + i, display.transform, 0.3f * (i - (count - 1) / 2f));
 		return display;
 	}
 
