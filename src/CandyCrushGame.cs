@@ -5,6 +5,7 @@ using SelbeRio.GameUtil;
 using System;
 using UnityEngine.Events;
 using SelbeRio.Events;
+using System.Linq;
 
 public class CandyCrushGame : MonoBehaviour
 {
@@ -241,7 +242,6 @@ public class CandyCrushGame : MonoBehaviour
             }
             if (config.RemixOnNoMoves)
             {
-                Debug.Break();
                 // Set before the coroutine so the following updates skip all board logic until the
                 // reshuffle ends.
                 isMixing = true;
@@ -271,7 +271,8 @@ public class CandyCrushGame : MonoBehaviour
             aRand = new Randomizer(candyList, false);
             foreach (CandyCrushCell cell in grid)
             {
-                cell.AddCandy(candyList[aRand.getRandom()]);
+                // Placed at once, so the checks below see settled cells.
+                cell.AddCandy(candyList[aRand.getRandom()], false);
             }
 
             if (hasMatchOnBoard()&&!config.canHaveIntialMatches)
@@ -285,7 +286,7 @@ public class CandyCrushGame : MonoBehaviour
                 success = false;
             }
         }
-        // Waits one fall duration so the animated redeal settles before play resumes.
+        // Waits one fall duration before play resumes.
         yield return new WaitForSeconds(config.candyFallSpeed);
         isMixing = false;
     }
@@ -334,9 +335,8 @@ public class CandyCrushGame : MonoBehaviour
                 CandyCrushCell action = checker(cell.position);
                 if (action != null)
                 {
-                    // Asks whether a neighbour already links to two same-type candies; a candy
-                    // moved in would then make three.
-                    if (getLinked(action.position, cell.currentCandy.type).Count >= 2)
+                    // Asks whether this candy, swapped into the neighbour, would make a line there.
+                    if (wouldBeMatch(action.position, cell.currentCandy.type, cell.position))
                     {
 
                         return true;
@@ -425,7 +425,8 @@ public class CandyCrushGame : MonoBehaviour
             //Sounds
             mainScript.sManager.Play(mainScript.goodFXClip);
             
-            foreach (CandyCrushCell candyCell in finalRemoveList)
+            // Overlapping groups hold the same cells, so each cell is taken once.
+            foreach (CandyCrushCell candyCell in finalRemoveList.Distinct())
             {
                 if (candyCell == selectedCell)
                 {
@@ -437,8 +438,6 @@ public class CandyCrushGame : MonoBehaviour
                 {
                     matchedCandy.Add(candyCell.currentCandy);
                 }
-                // Runs for every entry, duplicates included, so a candy in overlapping groups
-                // fills its bar more than once.
                 mainScript.UpdateBar(candyCell.currentCandy.type);
                 candyCell.currentCandy.UnSelect();
                 // The candy destroys itself after its explosion; until then its cell still holds

@@ -54,16 +54,21 @@ public class CandyTests
 	public void AMatchExplodesGrowsItsBarRefillsAndTheClockWins()
 	{
 		main.gameTime = 10;
+		main.decayAmount = 0;
 		Engine.Step();
 		foreach (var bar in main.progressBars)
 			bar.localScale = new Vector3(0.5f, 1, 1);
 		var (a, b, type) = FindSwap(true);
 		Assert.NotNull(a);
+		int matched = 0;
+		main.candyCrushGame.MatchDone += (matchedType, count) => matched += matchedType == type ? count : 0;
 
 		Engine.Click(a.transform.position);
 		Engine.Click(b.transform.position);
 		Engine.Run(0.5f);
-		Assert.True(main.progressBars[type].localScale.x > 0.5f);
+		// Each candy of a line grows its bar once, though every cell of the line finds it again.
+		Assert.True(matched >= 3);
+		Assert.Equal(0.5f + matched * main.candyPopAmount, main.progressBars[type].localScale.x, 4);
 		Assert.Contains(new[] { a, b }, cell => cell.currentCandy.type == type && cell.currentCandy.isExploding);
 
 		for (int i = 0; i < 300 && !grid.All(cell => cell.HasCandy && cell.isReady); i++)
@@ -90,6 +95,35 @@ public class CandyTests
 		Assert.Same(candyA, a.currentCandy);
 		Assert.Same(candyB, b.currentCandy);
 		Assert.All(grid, cell => Assert.False(cell.currentCandy.isExploding));
+	}
+
+	[Fact]
+	public void NoMoreMovesIsRaisedOnlyWhenNoSwapMakesALine()
+	{
+		var game = main.candyCrushGame;
+		int raised = 0;
+		game.NoMoreMoves += () => raised++;
+		game.gameEnabled = false;
+		Engine.Step();
+		// Every row alternates two types and every column runs through all four: no line, no move.
+		foreach (var cell in grid)
+			cell.currentCandy.type = (cell.position.row + 2 * cell.position.col) % 4;
+		// A pair at the top of column 0 with no third candy of its type in reach.
+		grid[0][0].currentCandy.type = 1;
+		game.gameEnabled = true;
+		Engine.Run(0.5f);
+		Assert.Equal(1, raised);
+
+		foreach (var cell in grid)
+			cell.currentCandy.type = (cell.position.row + 2 * cell.position.col) % 4;
+		// No pair, but the 1 on top drops between the two 1s of row 1.
+		grid[0][1].currentCandy.type = 1;
+		Engine.Run(0.5f);
+		Assert.Equal(1, raised);
+		Engine.Click(grid[0][1].transform.position);
+		Engine.Click(grid[1][1].transform.position);
+		Engine.Run(0.5f);
+		Assert.All(new[] { grid[1][0], grid[1][1], grid[1][2] }, cell => Assert.True(cell.currentCandy.isExploding));
 	}
 
 	[Fact]

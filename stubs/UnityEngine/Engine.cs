@@ -338,11 +338,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) => Console.WriteLine(message);
 		public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-
-		/// <summary>
-		/// Pauses the editor in Unity; there is no editor here.
-		/// </summary>
-		public static void Break() { }
 	}
 
 	public class Camera : Behaviour
