@@ -58,7 +58,10 @@ public class GlobeGame : MainGameScript
 
     public void RemovePoints()
     {
-        // The result can go down to zero or below, so only the top limit is clamped here.
+        // A computer attack may have lowered the count since the pick, so at most half of what is
+        // left, rounded up, is sent.
+        numberToSend = System.Math.Min(numberToSend, Mathf.CeilToInt(globeControllers[senderIndex].globeNumber * 0.5f));
+        // The result can go down to zero, so only the top limit is clamped here.
         globeControllers[senderIndex].globeNumber -= numberToSend;
         if (globeControllers[senderIndex].globeNumber > 31)
         {

@@ -76,6 +76,27 @@ public class GlobeTests
 	}
 
 	[Fact]
+	public void AnAttackLandingWhileTheTargetIsPickedLowersTheSend()
+	{
+		// One computer planet, so its move always goes to the player's.
+		game.globeControllers = new[] { planets[0], planets[1] };
+		foreach (var planet in planets)
+			planet.increaseAmount = 0;
+		planets[0].globeNumber = 10;
+		planets[1].globeNumber = 16;
+		Engine.Run(6);
+
+		Engine.Click(planets[0].transform.position);
+		// The computer's 8, sent at 5 s, land at 7 s.
+		Engine.Run(1.2f);
+		Assert.Equal(2, planets[0].globeNumber);
+		Engine.Click(planets[1].transform.position);
+		Assert.Equal(1, planets[0].globeNumber);
+		Engine.Run(2.1f);
+		Assert.Equal(7, planets[1].globeNumber);
+	}
+
+	[Fact]
 	public void LosingTheLastPlanetLosesTwoSecondsLater()
 	{
 		planets[0].globeNumber = 0;
