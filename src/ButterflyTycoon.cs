@@ -327,8 +327,9 @@ public class ButterflyTycoon : MainGameScript {
 
 	void MovePlayer(Vector3 moveToPos){
 		playerTransform.DOKill();
-		// The walk time scales with distance, so the cat walks at a constant speed.
-		float time = timeCalc.calcTime (moveToPos, playerTransform.position);
+		// The walk time scales with the distance along X, the only axis the cat walks, so it walks
+		// at a constant speed.
+		float time = timeCalc.calcTime (new Vector3 (moveToPos.x, playerTransform.position.y, playerTransform.position.z), playerTransform.position);
 		
 		if (moveToPos.x > playerTransform.position.x) {
 			if (!playerRenderer.flipX)

@@ -118,6 +118,8 @@ public class MathEquationGame : MainGameScript
         StartCoroutine(NumberDisplay());
         //Calling//
         SetEquation();
+        // The buttons are still rising: NumberDisplay lets the first question be clicked.
+        canClick = false;
     }
     
     /// <summary>
