@@ -128,10 +128,8 @@ public class MathEquationGame : MainGameScript
     
     private void SetEquation()
     {
-        //1- Add +1 to resolved Equations.
         resolvedEquations += 1;
 
-        //2- If the added equation is 4, then set multiple should be true ( the game should start displaying equation with 3 numbers).
         if(resolvedEquations >= 4)
         {
             // Reached from the fifth question on; once set, it is never cleared, so every later
@@ -139,11 +137,9 @@ public class MathEquationGame : MainGameScript
             setMultiple = true;
         }  
             
-        //3- If setMultiple is true, add +1 to eqIndex.
         if(setMultiple)
         eqIndex += 1;
         
-        //4- if setMultiple is true, then call the method 'SetMultipleEquation' and return.
         if (setMultiple)
         {
             // The two-number layout below is skipped entirely on this path.
@@ -152,77 +148,46 @@ public class MathEquationGame : MainGameScript
         }
             
         
-        //5- Go to 'MyEquation' Object, and set Current Child index to eqindex, move the object on the Y direction to position -0.2604781f, set the ease to 'OutBack'.
         MyEquation.setCurrentChildIndex(eqIndex);
         // The same height and duration are used by SetMultipleEquation; Check moves the equation
         // down to -3 before the next question slides it back here.
         MyEquation.transform.DOMoveY(-0.2604781f, 0.5f).SetEase(Ease.OutBack);
 
-        //6- Create a loop which will have a conditions like the following :
-        /**
-         1- adding the 2 numbers should output a randomly generated integer.
-         2- The result of this equation shouldn't exist in Used Equations
-             
-             *1- Generate a random value between 1 and 9, and put it inside of 'number_1';
-             *2- Generate a random value between 2 and 5 (Inclusively), and put it inside of 'number_2' ;
-             *3- Set The 1st number of the 1st EquationSequence Array to 'number_1', and the 1st number of the 2nd Equation Sequence Array to 'number_2';
-             *4- Set the eq_Result to the additon of number_1 and number_2;
-             *5- Create A string 'first', and pass it value of number_1;
-             *6- Create a string 'second', and pass it value of number_2;
-             *7- Create a struct of 'Equation' type, passing it the string first + " + " + string second.
-             
-             This condition should stop when eq_result is less than 10 and when the UsedEquations doesn't contain the equation.
-         
-         */
         Equation basicEquation;
         // Retries until the sum is under 10 and the text is new; if every allowed pair is already
         // in UsedEquations, this loop never exits.
         do
         {
-            //1
             number_1 = FirstNumRnd.getRandom();
-            //2
             number_2 = SecondNumRnd.getRandom();
-            //3
             EquationSequence[0].setNumber(number_1);
             // Writing the digits inside the loop means each rejected try is overwritten, and the
             // accepted pair is what is left on screen.
             EquationSequence[1].setNumber(number_2);
-            //4
             eq_Result = number_1 + number_2;
-            //5
             string first = number_1.ToString();
-            //6
             string second = number_2.ToString();
-            //7
             basicEquation = new Equation() { equation = first + " + " + second };
 
         } while (eq_Result >= 10 || UsedEquations.Contains(basicEquation));
         
-        //7- Add the basic equation to Used Equations list.
         UsedEquations.Add(basicEquation);
 
-        //8- 'EquationSequence' Section : Set the '=' number scale to 0, and set the ease to 'OutBounce'.
         EquationSequence[2].numbers[0].transform.DOScale(0f, 0f).SetEase(Ease.OutBounce);
-
-        //9- 'LeftTreeSequence' Section : Set the Tree child index to number_1, 'RightTreeSequence' Section : Set the Tree child index to number_2
 
         LeftTreesSequence.setCurrentChildIndex(number_1 - 1);
         // Tree children are indexed from 0, so a value of n selects child n-1; number_2 is at most
         // 5, so at least five children are needed.
         RightTreesSequence.setCurrentChildIndex(number_2 - 1);
 
-        //10- debug the equation.
         Debug.Log("Equation : " + number_1.ToString() + " + " + number_2.ToString() + " = " + eq_Result.ToString());
 
-        //11- 'Numbers' Mask : Make their collider component enabled from the loop.
         for (int i = 0; i < Numbers.Length; i++)
         {
             // Re-enables every button, including ones switched off after wrong picks on the
             // previous question.
             Numbers[i].GetComponent<BoxCollider2D>().enabled = true;
         }
-        //12- Make can click equal to true.
         canClick = true;
 
     }
@@ -233,10 +198,7 @@ public class MathEquationGame : MainGameScript
     /// </summary>
     private void SetMultipleEquation()
     {
-        //1- 'MyEquation' Section : Set the Current Child index to 'eqIndex'.
         MyEquation.setCurrentChildIndex(eqIndex);
-
-        //2- If setOnce is true, then activate the center tree sequence. Shift the X position of the 'LeftTreeSequence' by -1.3f, and shift the X position of 'RightTreeSequence' by 2f.
 
         if(setOnce)
         {
@@ -250,23 +212,7 @@ public class MathEquationGame : MainGameScript
             RightTreesSequence.transform.position = new Vector3(RightTreesSequence.transform.position.x + 2f, RightTreesSequence.transform.position.y, 0f);
         }
 
-        //3- 'MyEquation' Section : Move the section on the Y dimension to -0.2604781f. Set the ease to 'OutBack'
         MyEquation.transform.DOMoveY(-0.2604781f, 0.5f).SetEase(Ease.OutBack);
-
-        //4- Create a loop which will have the following conditions :
-        /**
-         1- The three numbers addition should output a number from 1 to 9.
-         2- This addition shouldn't already exist in the 'UsedEquations' List.
-         
-         
-         
-         1- Set the first variable 'number_1' to a randomly generated number from 1 to the end.
-         2- Set the second variable 'number_2' to a randomly generated number from 2 to the end.
-         3- Set the thirdt variable 'number_3' to a randomly generated number from the start to the end.
-         2- Set the 1st number of the 1st 'MultipleEquationSequence' to number_1.
-         3- Set the 1st number of the 2nd 'MultipleEquationSequence' to number_2.
-         4- Set the 1st number of the 3rd 'MultipleEquationSequence' to number_3;
-         */
 
         MathEquationGame.Equation MultipleEquation;
         // Only sums below 10 are accepted, so number_1 and number_3 stay small, for example 3 + 2
@@ -291,29 +237,23 @@ public class MathEquationGame : MainGameScript
 
         } while (eq_Result >= 10 || UsedEquations.Contains(MultipleEquation));
 
-        //5- Add the 'MultipleEquation' to the Used Equations List.
         UsedEquations.Add(MultipleEquation);
 
-        //6- Set the '=' number scale of the 'MultipleEquationSequence' to 0, and set the ease to 'OutBounce'.
         MultipleEquationSequence[3].numbers[0].transform.DOScale(0f, 0f).SetEase(Ease.OutBounce);
 
-        //7- Debug the 'MultipleEquation'.
         Debug.Log("Equation : " + number_1.ToString() + " + " + number_2.ToString() + " + " + number_3.ToString() + " = " + eq_Result.ToString());
 
-        //8- 'Numbers' Array : Set their colliders enabled.
         for (int i = 0; i < Numbers.Length; i++)
         {
             Numbers[i].GetComponent<BoxCollider2D>().enabled = true;
         }
 
-        //9- 'LeftTreesSequence' change Child index to 'number_1'. 'CenterTreesSequence' change Child index to 'number_2' 'RightTreesSequence' change Child Index to 'number_3'.
         LeftTreesSequence.setCurrentChildIndex(number_1 - 1);
         // Center shows the middle operand, so the displayed trees follow the written order left,
         // center, right.
         CenterTreesSequence.setCurrentChildIndex(number_2 - 1);
         RightTreesSequence.setCurrentChildIndex(number_3 - 1);
 
-        //10- can click equal to true;
         canClick = true;
 
     }
@@ -324,14 +264,7 @@ public class MathEquationGame : MainGameScript
 
     private System.Collections.IEnumerator NumberDisplay()
     {
-        //1- Wait for 0.3 seconds.
         yield return new WaitForSeconds(.3f);
-
-        //2- For loop which does the following :
-          /**
-            For each 'Number[i]' : Move the Numbers to the -4.099522f Y, with a duration of 0.5f, setting ease to 'OutBack'.
-            And wait for 0.1f before moving forward.
-          */
 
         for (int i = 0; i < Numbers.Length; i++)
         {
@@ -340,7 +273,6 @@ public class MathEquationGame : MainGameScript
             yield return new WaitForSeconds(.1f);
         }
 
-        //3- Wait 0.2 seconds and make can click true.
         yield return new WaitForSeconds(.2f);
         // The first question becomes clickable only after all buttons have arrived, about 0.5 s
         // plus 0.1 s per button.
@@ -429,7 +361,6 @@ public class MathEquationGame : MainGameScript
 
     private void Check(string method)
     {
-        //1- if Asked is bigger than or equal to ToAsk, invoke 'DoEndGame' method, and return.
         if(Asked >= ToAsk)
         {
             // The last correct answer ends the game after a one-second pause instead of asking
@@ -438,10 +369,8 @@ public class MathEquationGame : MainGameScript
             return;
         }
 
-        //2- if Asked is inferior to 'ToAsk', Go to 'MyEquation', and move the child on the Y dimension tp -3f, with a 0.5f duration, and 'InOutBack' Ease.
         MyEquation.transform.DOMoveY(-3f, 0.5f).SetEase(Ease.InOutBack);
 
-        //3- Invoke 'method', using 1 second.
         Invoke(method, 1f);
 
     }
@@ -452,7 +381,6 @@ public class MathEquationGame : MainGameScript
 
     private void DoEndGame()
     {
-        //1- Debug "END GAME GOOD!";
         Debug.Log("END GAME GOOD!");
         // 1 is passed on success, 0 on losing all lives.
         die(1);

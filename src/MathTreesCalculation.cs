@@ -101,15 +101,9 @@ public class MathTreesCalculation : MainGameScript
 
     private void PutQ()
     {
-        //0- Set the current child index equal to equation index.
-
         Equation.setCurrentChildIndex(equationIndex);
 
-        //1 - Hide all shovels.
         Hide();
-
-
-        //2- if equationIndex == 0, then : Do a loop which should finish when GetResult() return false.  Do --> "DoCalculation(SimpleCalculation);" ; while(GetResult() || CalculatedEquations.Contains(temp));
 
         if (equationIndex == 0)
         {
@@ -122,15 +116,9 @@ public class MathTreesCalculation : MainGameScript
             }
             while (GetResult() || CalculatedEquations.Contains(tempInstance));
 
-            //3- Add the Equation to the calculated equations List.
-
             CalculatedEquations.Add(tempInstance);
 
-            //4- Set the DoScale to 0 for the SimpleCalculation third number.
-
             SimpleCalculation[2].numbers[0].transform.DOScale(0, 0);
-
-            //5- Call the 'ShovelsDisplay' Coroutine.
 
             StartCoroutine(ShovelsDisplay());
         }
@@ -176,32 +164,12 @@ public class MathTreesCalculation : MainGameScript
 
     private IEnumerator ShovelsDisplay()
     {
-        //1- Wait for half a second.
-
         yield return new WaitForSeconds(.5f);
 
-        //2- if equationIndex is equal to 0, DO THE FOLLOWING :
-
-        /**
-         
-         1- Store the second number of the equation in 'iDimension'.
-         
-         2- Activate one shovel for each unit of the first number (SimpleCalculation[0].currentNumber),
-         waiting 0.1 second after each one.
-          
-         3- Wait 0.1 second.
-         
-         4- Activate the first child of one shovel for each unit of the second number,
-         waiting 0.1 second after each one.
-         */
-
-        //1
         if (equationIndex == 0)
         {
-            //1
             int iDimension = SimpleCalculation[1].currentNumber;
 
-            //2
             for (int i = 0; i < SimpleCalculation[0].currentNumber; i++)
             {
                 // Shovels must have at least as many entries as the largest first operand, which
@@ -210,10 +178,8 @@ public class MathTreesCalculation : MainGameScript
                 yield return new WaitForSeconds(.1f);
             }
 
-            //3
             yield return new WaitForSeconds(.1f);
 
-            //4
             for (int i = 0; i < iDimension; i++)
             {
                 // Child 0 of a shovel marks the amount taken away.
@@ -262,18 +228,6 @@ public class MathTreesCalculation : MainGameScript
 
     private void Hide()
     {
-        //1- Create a for loop that does the following :
-        /**
-          1- Initialize a variable 'i' to 0.
-          2- Condition : End the loop when 'i' is bigger than 'Shovels.Length'.
-          3- Iteration : 1 - Set the 'Shovels[i].gameObject.SetActive' to false.
-                         2 - Create a for loop inside of the current loop, which will loop through the current 'Shovels[i]' child count,  and change the child at the index of 'j' value 'SetActive' of gamevject to false :
-          
-           1- Initialize a int variable to 0.
-           2- Condition is going to be a method call. (j < Shovels[i].transform.childCount).
-           3- Iteration : j++ which will increase j by 1.
-         
-         */
         for (int i = 0; i < Shovels.Length; i++)
         {
             // Clears every shovel and all its markers so the previous question's picture does not
@@ -293,10 +247,6 @@ public class MathTreesCalculation : MainGameScript
 
     private void DoCalculation(ObjectSequenceNumberDisplay[] ThisCalc)
     {
-        //1- Set a for loop which will go until ThisCalc.Length - 1 : because the last number is handled individually.
-        //1- There's a statement that affects the number whether the i is 0 or 1....If it's 0, number is equal to 'CalcRnd.getRandom()'. else : number is 'unitRnd.getRandom()'
-        //2- Set the thisCalc[i] sequence to number.
-
         for (int i = 0; i < ThisCalc.Length - 1; i++)
         {
             // Only the first operand uses CalcRnd (1 to 10); later ones use unitRnd (1 to 9). The
@@ -329,15 +279,6 @@ public class MathTreesCalculation : MainGameScript
 
     private bool GetResult()
     {
-        //1- Do the following at the start of Equation if statements:
-
-        /** 1- Create a variable named 'first' of int type, for example, and set it to (equationIndex == 0) ? SimpleCalculation[0].currentNumber : MultipleCalculation[0]. currentNumber.
-         * Same for 'second', and 'third'.
-         2- Create a variable named 'Result' and set it to (equationIndex == 0) (use the equation Index) ? first - second  :first - second - third;
-         3- Create a string of 'first' type which will be equal to (first.ToString() + " - " + second.ToString()) : if (equationIndex == 0). else : (first.ToString + " - " + second.ToString() + " - " + third.ToString()). Name it 'MyEquation'.
-         4- Create a 'Temp' struct variable, that will hold the 'first' string.
-         */
-
         if (equationIndex == 0)
         {
             int first = SimpleCalculation[0].currentNumber; int second = SimpleCalculation[1].currentNumber;
@@ -378,22 +319,6 @@ public class MathTreesCalculation : MainGameScript
 
     private void DoAnswerClick(GameObject target, MouseEventType type)
     {
-        //1- if type is 0 (OnMouseDown), the do the following :
-            /**
-             *1 - Create a variable named targetIndex and set it equal to System.Array.IndexOf(TreesNumbers, target);
-             2- Play the click FX sound with 'sManager';
-             3- Set CanClick to false;
-             4- Go to 'target', scale it to 0.9f, using 0.1f.
-             5- On complete, go to target.transform, scale it up to 1f, using 0.1f. on complete do another process : 
-             
-             * 1- If equationIndex == 0, then call 'SetResult' method, passing it the targetIndex, 2, and SimpleCalculation as parameters.
-             * 2- else, call 'SetResult' methof, passing it the targetIndex, 3, and MultipleCalcuation.
-             * Don't forget to make both of the conditions return.
-             
-             
-             
-             
-             */
         if (type == MouseEventType.Clicked && canClick == true)
         {
             // canClick is set to false here and is reset by ShovelsDisplay after a correct pick or
@@ -430,34 +355,6 @@ public class MathTreesCalculation : MainGameScript
 
     private void SetResult(int tIndex, int currIndex, ObjectSequenceNumberDisplay[] arr)
     {
-        //1- Create a variable named 'number' which will equal to ResultNumberSequence[tIndex].currentNumber.
-        //2- Set the arr[currIndex] to number.
-        //3- If the number is equal to Result :
-        /**
-         
-         1- Debug "Good!".
-         2- Go to 'arr[currIndex]' and go to it's numbers[0] value, and change it's scale to 1, with 0.3 duration.
-         *on complete: 
-         *1- Go to 'ResultNumberSequence[tIndex]' and set the scale to 0 with a 0 duration.
-         *on complete : 
-         *1- Create a Vector 3 variable, called 'OldPos, and pass to it the position of 'ResultNumberSequence[tIndex]'.parent.transform.position,
-         *2- Go to 'ResultNumberSequence[tIndex]', and fade it's parent FadeRenderer to 0 over 1f duration.
-         *3- Go to that parent, and call the DOMove method passing it the position of 'Pos', with 1f duration, and with a delay 0.15f. and no snapping, DOMove(Pos.position, 1f, false).SetDelay(0.15f).
-         *on complete: 
-         *1- Set 'ResultNumberSequence[tIndex]' parent transform position to OldPos.
-         *2- Play GoodFXClip, Instantiate StarsFx.
-         *3- Increase calculatedEquationsIndex value by 1;
-         *4- If calculatedEquationsIndex value is 3, then increase equationIndex by 1.
-         *5- If calculatedEquationsIndex value is bigger than or equal to 6, then invoke DoEndGame method, and return;
-         *7- else, invoke PutQ method using 1 second.
-         
-         else : 
-         
-         1 - sManager.Play(BadFX), 2- if (lifeHud.decreaseLifes() <= 0, then : 1 - Debug.Log("END BAD!"). 2 - call DOTween.KillAll. 3 - Die from the game with 0 and return.
-         3- Make canClick equal to true;
-         4- Call ResetNumber method. 1st Parameter the 'currIndex';. 2nd Parameter : 'arr'. 
-         
-         */
         int number = ResultNumberSequence[tIndex].currentNumber;
         // The picked number is written into the answer slot even when wrong; ResetNumber later
         // shrinks it away.
