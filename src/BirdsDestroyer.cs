@@ -37,7 +37,7 @@ public class BirdsDestroyer : MonoBehaviour
         }
 
         transform.DOShakeRotation(7, 45, 5, 90, true, ShakeRandomnessMode.Full);
-        gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(DoBirdClick);
+        gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += DoBirdClick;
     }
 
     private void DoBirdClick(GameObject target, MouseEventType type)

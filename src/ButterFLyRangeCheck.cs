@@ -6,8 +6,7 @@ public class ButterfLyRangeCheck : MonoBehaviour {
 	public ButterflyController butterflyController;
 
 	void Start(){
-		ColliderEventSystem colSys = gameObject.GetOrAddComponent<ColliderEventSystem> ();
-		colSys.TriggerEntered += new ColliderEventSystem.ColliderDelegate (ButterflyTriggerEntered);
+		gameObject.GetOrAddComponent<ColliderEventSystem> ().TriggerEntered += ButterflyTriggerEntered;
 	}
 
 	void ButterflyTriggerEntered (ColliderEventSystem eventTarget, Collider2D other)
@@ -16,7 +15,7 @@ public class ButterfLyRangeCheck : MonoBehaviour {
 		// it fires once at most.
 		if (other.tag == "cat") {
 			
-			eventTarget.TriggerEntered -= new ColliderEventSystem.ColliderDelegate (ButterflyTriggerEntered);
+			eventTarget.TriggerEntered -= ButterflyTriggerEntered;
 
 			butterflyController.ScareButterfly (other.transform.position.x);
 

@@ -59,8 +59,7 @@ public class ButterflyTycoon : MainGameScript {
 		badFXClip = sManager.addSound (badFx, "SFX");
 		goodFXClip = sManager.addSound (goodFX, "SFX");
 		timeCalc = new TimeCalculator (1, timeCalcSpeed);
-		ColliderEventSystem colSys = playerTransform.gameObject.GetOrAddComponent<ColliderEventSystem> ();
-		colSys.TriggerEntered += new ColliderEventSystem.ColliderDelegate (PlayerTriggerEntered);
+		playerTransform.gameObject.GetOrAddComponent<ColliderEventSystem> ().TriggerEntered += PlayerTriggerEntered;
 
 		// At least 3 butterflies are needed.
 		if (butterflyNeededToWin < 3)
@@ -303,8 +302,7 @@ public class ButterflyTycoon : MainGameScript {
 			// Stops spawns. The game ends only once the good effect's particles finish.
 			CancelInvoke();
 			Debug.Log("END GAME GOOD");
-			ParticleSystemCleaner clean = Instantiate (goodEffectPrefab, new Vector3(playerTransform.position.x, -2 , 0), Quaternion.identity) as ParticleSystemCleaner;
-			clean.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate (GoodEffectDone);
+			Instantiate (goodEffectPrefab, new Vector3(playerTransform.position.x, -2 , 0), Quaternion.identity).ParticleSystemDone += GoodEffectDone;
 			return;
 		}
 	}

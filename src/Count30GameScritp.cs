@@ -76,12 +76,9 @@ public class Count30GameScritp : MainGameScript {
 		}
 
 		foreach (GameObject go in NumberPad) {
-			MouseEventSystem msclk = go.GetOrAddComponent<MouseEventSystem> ();
-			msclk.MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate (DoNumberClick);
+			go.GetOrAddComponent<MouseEventSystem> ().MouseEvent += DoNumberClick;
 		}
-		GameObject goRelisten = this.RelistenButton as GameObject;
-		MouseEventSystem msclkRelisten = goRelisten.GetOrAddComponent<MouseEventSystem> ();
-		msclkRelisten.MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate (DoRelisten);
+		RelistenButton.GetOrAddComponent<MouseEventSystem> ().MouseEvent += DoRelisten;
 
 		NumInitPosition = sNumber.numbers [1].transform.localPosition;
 		SetGrid ();

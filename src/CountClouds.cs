@@ -103,11 +103,11 @@ public class CountClouds : MainGameScript
             // 4 give 14.
             if (!aNumbers[1].transform.parent.gameObject.activeSelf)
             {
-                aValue = (int)aNumbers[0].CurrentChildIndex;
+                aValue = aNumbers[0].CurrentChildIndex;
             }
             else
             {
-                aValue = ((int)aNumbers[1].CurrentChildIndex) * 10 + (int)aNumbers[0].CurrentChildIndex;
+                aValue = aNumbers[1].CurrentChildIndex * 10 + aNumbers[0].CurrentChildIndex;
             }
 
             // The checks run A, then B, then the result; the first wrong one costs a life.
@@ -117,7 +117,7 @@ public class CountClouds : MainGameScript
                 return;
             }
 
-            if ((int)bNumber.CurrentChildIndex != bNr)
+            if (bNumber.CurrentChildIndex != bNr)
             {
                 BadResult();
                 return;
@@ -127,11 +127,11 @@ public class CountClouds : MainGameScript
 
             if (!resultNumbers[1].transform.parent.gameObject.activeSelf)
             {
-                resultVal = (int)resultNumbers[0].CurrentChildIndex;
+                resultVal = resultNumbers[0].CurrentChildIndex;
             }
             else
             {
-                resultVal = ((int)resultNumbers[1].CurrentChildIndex) * 10 + (int)resultNumbers[0].CurrentChildIndex;
+                resultVal = resultNumbers[1].CurrentChildIndex * 10 + resultNumbers[0].CurrentChildIndex;
             }
 
             if (resultVal != resultNr)

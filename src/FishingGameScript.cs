@@ -111,7 +111,7 @@ public class FishingGameScript : MainGameScript
         PelicanNumber.setNumber(pelicanNumberIndex);
         // The second digit display is read as the units digit. For 27 this gives UnitIndex 7, so a
         // is 20.
-        UnitIndex = (int)PelicanNumber.numbers[1].CurrentChildIndex;
+        UnitIndex = PelicanNumber.numbers[1].CurrentChildIndex;
         a = PelicanNumber.currentNumber - UnitIndex;
 
         // MyEquation[0] holds the target sum, and DoCheck compares the child's pick against it.

@@ -102,7 +102,7 @@ public class GatherEquationScript : MainGameScript
             NumPadNumbers[i] = NumPad[i].transform.GetChild(0).GetComponent<ObjectSequence>();
             NumPadNumbers[i].setCurrentChildIndex(i);
             // Pad key i shows digit i, so a key's CurrentChildIndex is the digit it types.
-            NumPad[i].GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(TypeResult);
+            NumPad[i].GetOrAddComponent<MouseEventSystem>().MouseEvent += TypeResult;
         }
 
         for (int i = 0; i < Numbers.Length; i++)
@@ -113,7 +113,7 @@ public class GatherEquationScript : MainGameScript
             }
         }
 
-        ReloadButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(DoResset);
+        ReloadButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += DoResset;
 
         // The first question is set up before the keypad slides in.
         PutQ();
@@ -291,9 +291,9 @@ public class GatherEquationScript : MainGameScript
     void CheckResult()
     {
         // The answer is rebuilt from the shown digit indices. Example: digits 1 and 4 give 14.
-        int result = (int)(resultNumber >= 10
+        int result = resultNumber >= 10
             ? Numbers[2].numbers[0].CurrentChildIndex * 10 + Numbers[2].numbers[1].CurrentChildIndex
-            : Numbers[2].numbers[1].CurrentChildIndex);
+            : Numbers[2].numbers[1].CurrentChildIndex;
         Numbers[2].currentNumber = result;
         if (result == resultNumber)
         {

@@ -53,42 +53,42 @@ public class GlobeController : MonoBehaviour
     {
         if(globeNumber >= 100)
         {
-            if(!numbers[(int)globe.CurrentChildIndex][2].gameObject.activeSelf)
+            if(!numbers[globe.CurrentChildIndex][2].gameObject.activeSelf)
             {
-                numbers[(int)globe.CurrentChildIndex][2].gameObject.SetActive(true);
+                numbers[globe.CurrentChildIndex][2].gameObject.SetActive(true);
                 
             }
             
-            numbers[(int)globe.CurrentChildIndex][2].setCurrentChildIndex(globeNumber/100);
+            numbers[globe.CurrentChildIndex][2].setCurrentChildIndex(globeNumber/100);
             int tempLeftOver = globeNumber % 100;
-            numbers[(int)globe.CurrentChildIndex][1].setCurrentChildIndex(tempLeftOver / 10);
-            numbers[(int)globe.CurrentChildIndex][0].setCurrentChildIndex(tempLeftOver % 10);
+            numbers[globe.CurrentChildIndex][1].setCurrentChildIndex(tempLeftOver / 10);
+            numbers[globe.CurrentChildIndex][0].setCurrentChildIndex(tempLeftOver % 10);
         }
         else
         {
-            if (numbers[(int)globe.CurrentChildIndex][2].gameObject.activeSelf)
+            if (numbers[globe.CurrentChildIndex][2].gameObject.activeSelf)
             {
-                numbers[(int)globe.CurrentChildIndex][2].gameObject.SetActive(false);
+                numbers[globe.CurrentChildIndex][2].gameObject.SetActive(false);
                 
             }
             if(globeNumber >= 10)
             {
-                if(!numbers[(int)globe.CurrentChildIndex][1].gameObject.activeSelf)
+                if(!numbers[globe.CurrentChildIndex][1].gameObject.activeSelf)
                 {
-                    numbers[(int)globe.CurrentChildIndex][1].gameObject.SetActive(true);
+                    numbers[globe.CurrentChildIndex][1].gameObject.SetActive(true);
                 }
-                numbers[(int)globe.CurrentChildIndex][1].setCurrentChildIndex(globeNumber / 10);
-                numbers[(int)globe.CurrentChildIndex][0].setCurrentChildIndex(globeNumber % 10);
+                numbers[globe.CurrentChildIndex][1].setCurrentChildIndex(globeNumber / 10);
+                numbers[globe.CurrentChildIndex][0].setCurrentChildIndex(globeNumber % 10);
 
             }
             else
             {
-                if (numbers[(int)globe.CurrentChildIndex][1].gameObject.activeSelf)
+                if (numbers[globe.CurrentChildIndex][1].gameObject.activeSelf)
                 {
-                    numbers[(int)globe.CurrentChildIndex][1].gameObject.SetActive(false);
+                    numbers[globe.CurrentChildIndex][1].gameObject.SetActive(false);
                    
                 }
-                numbers[(int)globe.CurrentChildIndex][0].setCurrentChildIndex(globeNumber);
+                numbers[globe.CurrentChildIndex][0].setCurrentChildIndex(globeNumber);
 
             }
         }

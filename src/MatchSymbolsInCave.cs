@@ -94,7 +94,7 @@ public class MatchSymbolsInCave : MainGameScript
             GameObject rock2 = Instantiate(rockPrefab, rockCoords2, Quaternion.identity);
             ObjectSequence rockSeq2 = rock2.GetComponent<ObjectSequence>();
             // The second rock copies the first's look and symbol so the two form a pair.
-            rockSeq2.setCurrentChildIndex((int)rockSeq.CurrentChildIndex);
+            rockSeq2.setCurrentChildIndex(rockSeq.CurrentChildIndex);
 
             GameObject symbol2 = Instantiate(symbolPrefab, rockCoords2, Quaternion.identity);
             symbol2.transform.parent = rockSeq2.CurrentChild.transform;
@@ -102,7 +102,7 @@ public class MatchSymbolsInCave : MainGameScript
 
             rockSeq2.CurrentChild.GetOrAddComponent<MouseEventSystem>().MouseEvent += RockClicked;
 
-            symbolSeq2.setCurrentChildIndex((int)symbolSeq.CurrentChildIndex);
+            symbolSeq2.setCurrentChildIndex(symbolSeq.CurrentChildIndex);
 
             rocks.Add(rock2);
 
@@ -210,7 +210,7 @@ public class MatchSymbolsInCave : MainGameScript
             // The symbol child is found by its name containing "symbols"; -1 means none was found.
             if (child.name.Contains("symbols"))
             {
-                result = (int)child.gameObject.GetComponent<ObjectSequence>().CurrentChildIndex;
+                result = child.gameObject.GetComponent<ObjectSequence>().CurrentChildIndex;
                 break;
             }
         }

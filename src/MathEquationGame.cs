@@ -214,7 +214,7 @@ public class MathEquationGame : MainGameScript
 
         MyEquation.transform.DOMoveY(-0.2604781f, 0.5f).SetEase(Ease.OutBack);
 
-        MathEquationGame.Equation MultipleEquation;
+        Equation MultipleEquation;
         // Only sums below 10 are accepted, so number_1 and number_3 stay small, for example 3 + 2
         // + 4 = 9 passes and 5 + 2 + 3 = 10 is retried.
         do

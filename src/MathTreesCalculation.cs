@@ -292,7 +292,7 @@ public class MathTreesCalculation : MainGameScript
 
             // True means reject: the difference is not positive or more than five would be taken
             // away.
-            return (Result <= 0 || second > 5) ?  true : false;
+            return Result <= 0 || second > 5;
         }
 
 
@@ -307,7 +307,7 @@ public class MathTreesCalculation : MainGameScript
 
         // In three-operand questions only the second operand is capped at 5; the third is limited
         // only by the positive-result rule.
-        return (Result <= 0 || second_multiple > 5) ? true : false;
+        return Result <= 0 || second_multiple > 5;
     }
 
     /// <summary>

@@ -115,7 +115,7 @@ public class SphereNumberGame : MainGameScript
         maxIndex = MyNumbers.Max();
 
         animalIndex = AnimalRnd.getRandom();
-        AnimalSequence.setCurrentChildIndex((int)animalIndex);
+        AnimalSequence.setCurrentChildIndex(animalIndex);
         AnimalSequence.CurrentChild.GetComponent<SpriteRenderer>().DOFade(1, 0.5f);
 
         Debug.Log(" Asking for " + maxIndex);
@@ -218,7 +218,7 @@ public class SphereNumberGame : MainGameScript
         // Shrinks the particle start size from 20 to 0 over about 1 s, then removes the glow.
         for (int i = 20; i >= 0; i--)
         {
-            main.startSize = (float)i;
+            main.startSize = i;
             yield return new WaitForSeconds(0.05f);
         }
         Destroy(glow);
