@@ -183,10 +183,7 @@ public class FishingGameScript : MainGameScript
 
     Equation GetEquation(int a, int b)
     {
-        Equation eq;
-        var A = a.ToString();
-        var B = b.ToString();
-        eq = new Equation() { eq = A + " + " + B };
+        Equation eq = new Equation() { eq = a + " + " + b };
         MyEquation.Add(eq);
         return eq;
     }

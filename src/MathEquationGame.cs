@@ -165,9 +165,7 @@ public class MathEquationGame : MainGameScript
             // accepted pair is what is left on screen.
             EquationSequence[1].setNumber(number_2);
             eq_Result = number_1 + number_2;
-            string first = number_1.ToString();
-            string second = number_2.ToString();
-            basicEquation = new Equation() { equation = first + " + " + second };
+            basicEquation = new Equation() { equation = number_1 + " + " + number_2 };
 
         } while (eq_Result >= 10 || UsedEquations.Contains(basicEquation));
         
@@ -230,10 +228,7 @@ public class MathEquationGame : MainGameScript
             // Always between 4 and 9 once the loop ends, so it can be matched by an answer button
             // index.
             eq_Result = number_1 + number_2 + number_3;
-            string first = number_1.ToString();
-            string second = number_2.ToString();
-            string third = number_3.ToString();
-            MultipleEquation = new Equation() { equation = first + " + " + second + " + " + third  };
+            MultipleEquation = new Equation() { equation = number_1 + " + " + number_2 + " + " + number_3 };
 
         } while (eq_Result >= 10 || UsedEquations.Contains(MultipleEquation));
 

@@ -286,9 +286,7 @@ public class MathTreesCalculation : MainGameScript
             // Stored in the field, so DoClick comparison and PutQ choices use this value.
             this.Result = first - second;
 
-            string MyEquation = first.ToString() + " - " + second.ToString();
-
-            tempInstance = new MyEquations() { eqString = MyEquation };
+            tempInstance = new MyEquations() { eqString = first + " - " + second };
 
             // True means reject: the difference is not positive or more than five would be taken
             // away.
@@ -301,9 +299,7 @@ public class MathTreesCalculation : MainGameScript
 
         this.Result = first_multiple - second_multiple - third_multiple;
 
-        string MyEquationMultiple = first_multiple.ToString() + " - " + second_multiple.ToString() + " - " + third_multiple.ToString();
-
-        tempInstance = new MyEquations() { eqString = MyEquationMultiple };
+        tempInstance = new MyEquations() { eqString = first_multiple + " - " + second_multiple + " - " + third_multiple };
 
         // In three-operand questions only the second operand is capped at 5; the third is limited
         // only by the positive-result rule.
