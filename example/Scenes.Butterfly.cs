@@ -48,7 +48,7 @@ public static partial class Scenes
 		var flight = butterfly.AddComponent<ButterflyController>();
 		// Wider than the reach of a catch, so the cat always scares a butterfly before it can
 		// catch it; behind it, so a click on the butterfly hits the butterfly.
-		var range = Obj<ButterfLyRangeCheck>("rangeCheck", butterfly.transform);
+		var range = Obj<ButterflyRangeCheck>("rangeCheck", butterfly.transform);
 		range.transform.localPosition = new Vector3(0, 0, 1);
 		var rangeBox = range.gameObject.AddComponent<BoxCollider2D>();
 		rangeBox.size = new Vector2(6, 4);

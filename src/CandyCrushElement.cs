@@ -18,7 +18,7 @@ public class CandyCrushElement : MonoBehaviour {
     public bool movable;
     public int type;
 
-    [ReadOnlyAttribute]
+    [ReadOnly]
     public bool isExploding;
 
     public SpriteRenderer sRenderer;

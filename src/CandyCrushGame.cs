@@ -69,8 +69,8 @@ public class CandyCrushGame : MonoBehaviour
                 foreach (CandyCrushCell cell in grid)
                 {
                     
-                    CandyCrushElement candye = GameObject.Instantiate(candyGenerator.getElement());
-                    cell.AddCandy(candye, false);
+                    CandyCrushElement candy = GameObject.Instantiate(candyGenerator.getElement());
+                    cell.AddCandy(candy, false);
                 }
                 if (config.canHaveIntialMatches)
                 {
@@ -487,7 +487,7 @@ public class CandyCrushGame : MonoBehaviour
             //Make sure it has a candy, is ready, and actually has a below cell
             if (candyCell.HasCandy && candyCell.isReady && grid.hasBelow(candyCell.position))
             {
-                //If the below cell doesnt have candy, move this cell's candye to that cell.
+                //If the below cell doesnt have candy, move this cell's candy to that cell.
                 if (!grid.getBelow(candyCell.position).HasCandy)
                 {
                     grid.getBelow(candyCell.position).AddCandy(candyCell.currentCandy);

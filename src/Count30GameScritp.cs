@@ -192,10 +192,10 @@ public class Count30GameScritp : MainGameScript {
 			if(targetIndex == lastTargetIndex){
 				return;
 			}
-			int tmp = Numbers[targetIndex].currentNumber;
+			int tappedNumber = Numbers[targetIndex].currentNumber;
 			// Blocks further taps until ResetHead or the next round enables them again.
 			canClick = false;
-			if(tmp == SearchedNumber){
+			if(tappedNumber == SearchedNumber){
 				Debug.Log("Good!");
 				NumberPad[targetIndex].GetComponent<BoxCollider2D>().enabled = false;
 				Needle.transform.rotation = Quaternion.Euler(0,0,0);

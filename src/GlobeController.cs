@@ -102,10 +102,10 @@ public class GlobeController : MonoBehaviour
             if(mainScript.canClick && canSelectColliderClick)
             {
                 //this will always return as a string, we just convert into the ints
-                int tempSenderNumber = int.Parse(target.transform.parent.name.Split('_')[1]);
+                int clickedGlobeIndex = int.Parse(target.transform.parent.name.Split('_')[1]);
 
                 //if we clicked on the sender, ignore it
-                if (tempSenderNumber == mainScript.senderIndex)
+                if (clickedGlobeIndex == mainScript.senderIndex)
                 {
                     return;
                 }

@@ -237,9 +237,9 @@ public class GlobeGame : MainGameScript
             globeControllers[i].canPartClick = true;
 
         }
-        int fakeNumber = numberToSend;
+        int sentNumber = numberToSend;
         numberToSend = -1;
-        return fakeNumber;
+        return sentNumber;
     }
 
     public bool CheckForWin()

@@ -168,7 +168,7 @@ public class MathTreesCalculation : MainGameScript
 
         if (equationIndex == 0)
         {
-            int iDimension = SimpleCalculation[1].currentNumber;
+            int second = SimpleCalculation[1].currentNumber;
 
             for (int i = 0; i < SimpleCalculation[0].currentNumber; i++)
             {
@@ -180,7 +180,7 @@ public class MathTreesCalculation : MainGameScript
 
             yield return new WaitForSeconds(.1f);
 
-            for (int i = 0; i < iDimension; i++)
+            for (int i = 0; i < second; i++)
             {
                 // Child 0 of a shovel marks the amount taken away.
                 Shovels[i].transform.GetChild(0).gameObject.SetActive(true);

@@ -43,7 +43,7 @@ public class SphereNumberGame : MainGameScript
     /// </summary>
     private List<Number> UsedNumbers = new List<Number>();
     private List<int> MyNumbers = new List<int>();
-    private int maxIndex;
+    private int maxNumber;
     public ParticleSystemCleaner StarsFX;
     public ObjectSequence AnimalSequence;
     public Transform point;
@@ -111,14 +111,14 @@ public class SphereNumberGame : MainGameScript
             SphereSequence[i].transform.parent.transform.DOScale(1, 0);
         }
 
-        // Holds the correct value, not an index. For example, 12, 27 and 19 give 27.
-        maxIndex = MyNumbers.Max();
+        // The largest value is the right answer. For example, 12, 27 and 19 give 27.
+        maxNumber = MyNumbers.Max();
 
         animalIndex = AnimalRnd.getRandom();
         AnimalSequence.setCurrentChildIndex(animalIndex);
         AnimalSequence.CurrentChild.GetComponent<SpriteRenderer>().DOFade(1, 0.5f);
 
-        Debug.Log(" Asking for " + maxIndex);
+        Debug.Log(" Asking for " + maxNumber);
         StartCoroutine(SphereDisplay());
     }
 
@@ -151,7 +151,7 @@ public class SphereNumberGame : MainGameScript
             target.transform.parent.transform.DOScale(0.85f, 0.2f).SetEase(easyStyle).OnComplete(() =>
            {
                target.transform.parent.transform.DOScale(1, 0.1f).SetDelay(0.05f).SetEase(easyStyle);
-               if (n == maxIndex)
+               if (n == maxNumber)
                {
                    Asked++;
                    Debug.Log("Good!");

@@ -49,7 +49,7 @@ public class WindController : MainGameScript
 
 	private List<int> ZeroWindsCollected = new List<int>();
 
-	[ReadOnlyAttribute]
+	[ReadOnly]
 	public int Asked;
 
 	public int ToAsk;

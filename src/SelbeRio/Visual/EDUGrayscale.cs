@@ -32,10 +32,10 @@ namespace SelbeRio.Visual
 		{
 			if (GrayScaleMaterial == null)
 			{
-				var newSHader = Shader.Find("Sprites/EDUGrayScale");
-				if (newSHader != null)
+				var newShader = Shader.Find("Sprites/EDUGrayScale");
+				if (newShader != null)
 				{
-					GrayScaleMaterial = new Material(newSHader);
+					GrayScaleMaterial = new Material(newShader);
 				}
 			}
 

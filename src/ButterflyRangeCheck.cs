@@ -1,7 +1,7 @@
 using UnityEngine;
 using SelbeRio.Events;
 
-public class ButterfLyRangeCheck : MonoBehaviour {
+public class ButterflyRangeCheck : MonoBehaviour {
 
 	public ButterflyController butterflyController;
 
