@@ -59,7 +59,7 @@ public class BirdsDestroyer : MonoBehaviour
                     {
                         Debug.Log("END GAME BAD!");
                         main.canClick = false;
-                        main.die(0);
+                        main.die(MainScript.BAD);
                     }
 
                 }
@@ -89,7 +89,7 @@ public class BirdsDestroyer : MonoBehaviour
                         {
                             Destroy(target);
                             // The win check runs after the target is destroyed. Everything is
-                            // stopped (tweens, spawner coroutines and input) before die(1) is
+                            // stopped (tweens, spawner coroutines and input) before die(GOOD) is
                             // called.
                             if (main.PhotographedBirds >= main.ToPhotographed)
                             {
@@ -102,7 +102,7 @@ public class BirdsDestroyer : MonoBehaviour
                                     spawner.StopAllCoroutines();
                                 }
                                 main.GetComponent<ObstacleSpawner>().StopAllCoroutines();
-                                main.die(1);                             
+                                main.die(MainScript.GOOD);                             
                             }
                         });
                     });

@@ -72,7 +72,7 @@ public class CandyCrushMainScript : MainGameScript {
 
     private void EndGameGood(ParticleSystemEvent target)
     {
-        die(1);
+        die(GOOD);
     }
 
     /// <summary>
@@ -142,7 +142,7 @@ public class CandyCrushMainScript : MainGameScript {
 
     void EndGameBad()
     {
-        die(0);
+        die(BAD);
     }
 
     //updates the bars

@@ -61,12 +61,12 @@ public class CloudCollision : MonoBehaviour
 			thunder.transform.DOMove(new Vector3(0, -5, 0), 1f).SetEase(Ease.Linear).OnComplete(delegate
 			{
 				Debug.Log("Bad!");
-				// When the last life is gone, all tweens and spawning stop before die(0).
+				// When the last life is gone, all tweens and spawning stop before die(BAD).
 				if (mainScript.lifeHud.decreaseLifes() <= 0)
 				{
 					Debug.Log("END GAME BAD!");
 					DOTween.KillAll();
-					mainScript.die(0);
+					mainScript.die(CloudController.BAD);
 					mainScript.StopAllCoroutines();
 				}
 				else

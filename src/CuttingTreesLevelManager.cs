@@ -75,7 +75,7 @@ public class CuttingTreesLevelManager : MainGameScript
             if(lifeHUD.decreaseLifes() <= 0)
             {
                 Debug.Log("END GAME BAD!");
-                die(0);
+                die(BAD);
             }
         }
         else if(soundIndex == 1)
@@ -97,7 +97,7 @@ public class CuttingTreesLevelManager : MainGameScript
         if(currentLevelIndex >= levels.Length)
         {
             Debug.Log("end game good!");
-            die(1);
+            die(GOOD);
         }
         else
         {

@@ -324,7 +324,7 @@ public class FishingGameScript : MainGameScript
             Debug.Log("Bad selection!!!...Try again!");
             if(lifeHud.decreaseLifes()<=0){
                    Debug.Log("END GAME BAD!");
-                die(0);
+                die(BAD);
                 return;
               }  
             StartCoroutine(HeadAnim());
@@ -342,6 +342,6 @@ public class FishingGameScript : MainGameScript
 
    void DoEndGame(){
  Debug.Log("END GAME GOOD!");
-        die(1);
+        die(GOOD);
    }
 }

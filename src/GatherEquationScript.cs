@@ -356,7 +356,7 @@ public class GatherEquationScript : MainGameScript
             if (lifeHud.decreaseLifes() <= 0)
             {
                 Debug.Log("END GAME BAD!");
-                die(0);
+                die(BAD);
             }
             else
             {
@@ -388,7 +388,7 @@ public class GatherEquationScript : MainGameScript
     private void DoEndGame()
     {
         Debug.Log("END GAME GOOD!");
-        die(1);
+        die(GOOD);
     }
     #endregion
 }

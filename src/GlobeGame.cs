@@ -276,7 +276,7 @@ public class GlobeGame : MainGameScript
         if(asked >= toAsk)
         {
             Debug.Log("END GAME GOOD");
-            die(1);
+            die(GOOD);
         }
         else
         {
@@ -326,6 +326,6 @@ public class GlobeGame : MainGameScript
     public void EndGameBad()
     {
         Debug.Log("END GAME BAD");
-        die(0);
+        die(BAD);
     }
 }

@@ -11,7 +11,7 @@ using SelbeRio.Interface;
 
 /// <summary>
 /// Drives the addition scene: four two-number sums, then three-number sums, until ToAsk correct
-/// answers end the game with die(1); losing all lives ends it with die(0).
+/// answers end the game with die(GOOD); losing all lives ends it with die(BAD).
 /// </summary>
 public class MathEquationGame : MainGameScript
 {
@@ -335,9 +335,9 @@ public class MathEquationGame : MainGameScript
                         {
                             Debug.Log("END GAME BAD!");
                             // Kills running tweens, without completing them, before leaving, so no
-                            // pending callback runs after die(0).
+                            // pending callback runs after die(BAD).
                             DOTween.KillAll(false);
-                            die(0);
+                            die(BAD);
                         }
                     }
                         
@@ -377,8 +377,7 @@ public class MathEquationGame : MainGameScript
     private void DoEndGame()
     {
         Debug.Log("END GAME GOOD!");
-        // 1 is passed on success, 0 on losing all lives.
-        die(1);
+        die(GOOD);
     }
 
 }

@@ -398,9 +398,9 @@ public class MathTreesCalculation : MainGameScript
             if (lifeHud.decreaseLifes() <= 0)
             {
                 Debug.Log("END BAD!");
-                // Kills running tweens before leaving so no pending callback runs after die(0).
+                // Kills running tweens before leaving so no pending callback runs after die(BAD).
                 DOTween.KillAll();
-                die(0);
+                die(BAD);
                 return;
             }
             ResetNumber(currIndex, arr);
@@ -432,6 +432,6 @@ public class MathTreesCalculation : MainGameScript
     private void DoEndGame()
     {
         Debug.Log("END GAME GOOD!");
-        die(1);
+        die(GOOD);
     }
 }

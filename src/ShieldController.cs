@@ -60,6 +60,6 @@ public class ShieldController : MonoBehaviour
 	public void DoEndGame()
 	{
 		DOTween.KillAll();
-		mainScript.die(1);
+		mainScript.die(CloudController.GOOD);
 	}
 }

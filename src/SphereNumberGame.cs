@@ -202,7 +202,7 @@ public class SphereNumberGame : MainGameScript
                        // All tweens are stopped first, so no pending OnComplete can start another
                        // round after die.
                        DOTween.KillAll();
-                    die(0);
+                    die(BAD);
                        return;
                    }
                }
@@ -231,7 +231,7 @@ public class SphereNumberGame : MainGameScript
     void DoEndGame()
     {
         Debug.Log("EDN GAME GOOD!");
-        die(1);
+        die(GOOD);
 
     }
 }

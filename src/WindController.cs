@@ -361,12 +361,12 @@ public class WindController : MainGameScript
 		if (barr.transform.localScale.x < 0.99f)
 		{
 			Debug.Log("EDN GAME BAD!");
-			die(0);
+			die(BAD);
 		}
 		else
 		{
 			Debug.Log("END GAME GOOD!");
-			die(1);
+			die(GOOD);
 		}
 	}
 }

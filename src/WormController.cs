@@ -104,7 +104,7 @@ public class WormController : MainGameScript
                 isEnd = true;
                 bgAnimation.DOKill();
                 Debug.Log("END GAME BAD");
-                die(0);
+                die(BAD);
                 return;
             }
         }else if (other.tag == "number")
@@ -213,6 +213,6 @@ public class WormController : MainGameScript
         isEnd = true;
         bgAnimation.DOKill();
         Debug.Log("END GAME GOOD");
-        die(1);
+        die(GOOD);
     }
 }
